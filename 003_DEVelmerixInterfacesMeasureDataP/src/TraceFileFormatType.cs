@@ -1,0 +1,13 @@
+namespace DE.Velmerix.Interfaces.MeasureDataProvider
+{
+	using System.Xml.Serialization;
+
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+	[System.SerializableAttribute()]
+	public enum TraceFileFormatType : int
+	{
+	    UnknownFormat = 0,
+    
+	    VectorASCIIMessageOriented = 1,
+}
+}

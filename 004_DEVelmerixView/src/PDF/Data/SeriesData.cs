@@ -1,0 +1,15 @@
+using System;
+using System.Drawing;
+
+namespace DE.Velmerix.View.PDF.Data
+{
+    public sealed class SeriesData
+    {
+        public String SeriesName { get; set; }
+
+        /// <summary>
+        /// The colour identifies the channel in the legend.
+        /// </summary>
+        public Color SeriesColor { get; set; }
+    }
+}
