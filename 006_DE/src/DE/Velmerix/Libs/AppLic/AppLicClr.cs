@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
@@ -263,6 +264,29 @@ namespace DE.Velmerix.Libs.AppLic
 			bool result = false;
 			result = (Module1.IsFeatureLicensed(Module1.RpcIdStr(featureId)) == eRetCode.eRetCode.CeRetCode_OK);
 			return result;
+		}
+
+		/// <summary>
+		/// The licensed features, copied out of the native feature list, which is freed afterwards;
+		/// empty, never null, when nothing is licensed.
+		/// </summary>
+		public unsafe IList<Feature> Features
+		{
+			get
+			{
+				List<Feature> features = new List<Feature>();
+				_tFeature* list = null;
+				ulong count = 0uL;
+				if (Module1.GetLicenseFeatures(&list, &count) == eRetCode.eRetCode.CeRetCode_OK && list != null)
+				{
+					for (ulong i = 0uL; i < count; i++)
+					{
+						features.Add(new Feature(Module1.RpcIdGuid(list[i].id), list[i].name, list[i].desc, list[i].value));
+					}
+				}
+				Module1.AppLicFreeData((void**)&list);
+				return features;
+			}
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
