@@ -154,18 +154,17 @@ public partial class MdplMarshal : IDisposable
             counter.DeviceCount = counter.DeviceCount + 1U;
         }
         // DAQ lists and events are checked only after all devices have been accepted. Their counts
-        // are assigned here rather than added, so with several gateways the counter keeps only the
-        // last gateway's totals.
+        // are added up over all gateways, as conversion counts them.
         if (xcpGateway.XCPDefinedDAQLists == null)
         {
             return Result.MissingDAQConfiguration;
         }
-        counter.DefinedDaqCount = (uint)xcpGateway.XCPDefinedDAQLists.Length;
+        counter.DefinedDaqCount += (uint)xcpGateway.XCPDefinedDAQLists.Length;
         if (xcpGateway.XCPDefinedEvents == null)
         {
             return Result.MissingEventConfiguration;
         }
-        counter.DefinedEventCount = (uint)xcpGateway.XCPDefinedEvents.Length;
+        counter.DefinedEventCount += (uint)xcpGateway.XCPDefinedEvents.Length;
         return Result.OK;
     }
 

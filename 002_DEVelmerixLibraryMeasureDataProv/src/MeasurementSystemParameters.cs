@@ -53,6 +53,34 @@ public class MeasurementSystemParameters : IDisposable
     }
 
     /// <summary>
+    /// Allocates zeroed buffers for the numbers a validation counted: the configuration block with the
+    /// sized new that FreeNativeBuffers deletes, every array with the array new that it frees with de.
+    /// </summary>
+    public unsafe Result Allocate(MeasurementSystemParameterCounter counter)
+    {
+        try
+        {
+            this.measurementDescription = (tagMeasurementConfiguration*)Module1.@new(436UL);
+            this.dataSourceCount = counter.DataSourceCount;
+            this.dataSources = (tagDataSourceConfiguration*)Module1.na((ulong)(counter.DataSourceCount * sizeof(tagDataSourceConfiguration)));
+            this.daqCount = counter.DefinedDaqCount;
+            this.definedDaqs = (tagDefinedDaq*)Module1.na((ulong)(counter.DefinedDaqCount * sizeof(tagDefinedDaq)));
+            this.eventCount = counter.DefinedEventCount;
+            this.definedEvents = (tagDefinedEvent*)Module1.na((ulong)(counter.DefinedEventCount * sizeof(tagDefinedEvent)));
+            this.deviceCount = counter.DeviceCount;
+            this.devices = (tagDeviceConfiguration*)Module1.na((ulong)(counter.DeviceCount * sizeof(tagDeviceConfiguration)));
+            this.channelCount = counter.ChannelCount;
+            this.channels = (tagChannelConfiguration*)Module1.na((ulong)(counter.ChannelCount * sizeof(tagChannelConfiguration)));
+        }
+        catch (OutOfMemoryException)
+        {
+            this.FreeNativeBuffers();
+            return Result.NotEnoughMemory;
+        }
+        return Result.OK;
+    }
+
+    /// <summary>
     /// Each pointer is checked before release and set to null afterwards, so this may run on a
     /// partly filled instance or more than once.
     /// </summary>
