@@ -1,6 +1,9 @@
 using DE.Velmerix.View.Common;
 using System.Collections.Generic;
 
+// The selectable modes are the ones in DE.Velmerix.View.Common (Constants.2.cs); these stand apart.
+namespace DE.Velmerix.View.Common.Localized
+{
 /// <summary>Scroll mode type.</summary>
 public enum ScrollModeType
 {
@@ -47,6 +50,7 @@ public enum TimeModeType
   [DescriptionAttributeI18N( "TimeModeType_Absolute" )] Absolute,
   [DescriptionAttributeI18N( "TimeModeType_Relative" )] Relative,
 };
+}
 
 namespace DE.Velmerix.View.Common
 {

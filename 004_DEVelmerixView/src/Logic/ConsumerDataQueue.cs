@@ -11,7 +11,7 @@ namespace DE.Velmerix.View.Logic
     {
         private IList<IEnumerable<MeasurementValue>> measuredValueList = new List<IEnumerable<MeasurementValue>>();
 
-        public void SetMeasurementValues(IEnumerable<MeasurementValue> measurementValues)
+        public void AddMeasurementValues(IEnumerable<MeasurementValue> measurementValues)
         {
                 // Each call appends one batch; batches accumulate until the next drain.
                 this.measuredValueList.Add(measurementValues);

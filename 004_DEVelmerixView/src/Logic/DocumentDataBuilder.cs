@@ -70,7 +70,7 @@ namespace DE.Velmerix.View.Logic
 		private static List<SeriesData> CreateSeriesData(IReadOnlyCollection<Arction.LightningChartUltimate.SeriesXY.PointLineSeries> series)
 		{
 			List<SeriesData> seriesData = new List<SeriesData>(series.Count);
-			seriesData.AddRange(series.Select(pointLineSeries => new SeriesData { SeriesName = pointLineSeries.Title.Text, SeriesColor = pointLineSeries.LineStyle.Color }));
+			seriesData.AddRange(series.Select(pointLineSeries => new SeriesData { SeriesName = pointLineSeries.Title.Text, SeriesColor = XColor.FromArgb(pointLineSeries.LineStyle.Color.ToArgb()) }));
 			return seriesData;
 		}
 

@@ -47,28 +47,28 @@ namespace DE.Velmerix.View.PDF.Basis
         #region Static Fields
 
         /// <summary>
-        /// System.Drawing colours; they convert implicitly to XColor where assigned.
+        /// PDF colours of texts and lines.
         /// </summary>
-        public static readonly Color DefaultTextColor = Color.Black;
+        public static readonly XColor DefaultTextColor = XColors.Black;
 
-        public static readonly Color DefaultLineColor = Color.Black;
+        public static readonly XColor DefaultLineColor = XColors.Black;
 
         /// <summary>
         /// Shared static font instances, created once when the class is first used.
         /// </summary>
-        public static readonly XFont DefaultFont10PTRegular = new XFont(DefaultFontFamily, FontSize10PT, XFontStyle.Regular);
+        public static readonly XFont DefaultFont10PTRegular = new XFont(DefaultFontFamily, FontSize10PT, XFontStyleEx.Regular);
 
-        public static readonly XFont DefaultFont10PTBold = new XFont(DefaultFontFamily, FontSize10PT, XFontStyle.Bold);
+        public static readonly XFont DefaultFont10PTBold = new XFont(DefaultFontFamily, FontSize10PT, XFontStyleEx.Bold);
 
-        public static readonly XFont DefaultFont9PTRegular = new XFont(DefaultFontFamily, FontSize9PT, XFontStyle.Regular);
+        public static readonly XFont DefaultFont9PTRegular = new XFont(DefaultFontFamily, FontSize9PT, XFontStyleEx.Regular);
 
-        public static readonly XFont DefaultFont9PTBold = new XFont(DefaultFontFamily, FontSize9PT, XFontStyle.Bold);
+        public static readonly XFont DefaultFont9PTBold = new XFont(DefaultFontFamily, FontSize9PT, XFontStyleEx.Bold);
 
-        public static readonly XFont DefaultFont8PTRegular = new XFont(DefaultFontFamily, FontSize8PT, XFontStyle.Regular);
+        public static readonly XFont DefaultFont8PTRegular = new XFont(DefaultFontFamily, FontSize8PT, XFontStyleEx.Regular);
 
-        public static readonly XFont DefaultFont8PTBold = new XFont(DefaultFontFamily, FontSize8PT, XFontStyle.Bold);
+        public static readonly XFont DefaultFont8PTBold = new XFont(DefaultFontFamily, FontSize8PT, XFontStyleEx.Bold);
 
-        public static readonly XFont FixedCommentFont = new XFont(FixedCommentFontFamily, FontSize10PT, XFontStyle.Regular);
+        public static readonly XFont FixedCommentFont = new XFont(FixedCommentFontFamily, FontSize10PT, XFontStyleEx.Regular);
 
         #endregion
     }

@@ -56,7 +56,7 @@ namespace DE.Velmerix.View.PDF.Basis
         public PrintableString()
         {
             displayString = string.Empty;
-            font = new XFont(PrintableDefaults.DefaultFontFamily, PrintableDefaults.FontSize10PT, XFontStyle.Regular);
+            font = new XFont(PrintableDefaults.DefaultFontFamily, PrintableDefaults.FontSize10PT, XFontStyleEx.Regular);
             fontColor = PrintableDefaults.DefaultTextColor;
             // Captures an empty rectangle at (0,0); later changes to Position or Size do not
             // update LayoutRectangle.

@@ -147,7 +147,7 @@ namespace DE.Velmerix.View.PDF.Custom
             companyImage = null;
 
             title = string.Empty;
-            titleFont = new XFont(PrintableDefaults.DefaultFontFamily, PrintableDefaults.FontSize22PT, XFontStyle.Bold);
+            titleFont = new XFont(PrintableDefaults.DefaultFontFamily, PrintableDefaults.FontSize22PT, XFontStyleEx.Bold);
             titleColor = PrintableDefaults.DefaultTextColor;
 
             baseLineThickness = PrintableDefaults.DefaultLineThickness;

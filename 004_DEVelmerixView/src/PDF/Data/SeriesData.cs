@@ -1,5 +1,5 @@
 using System;
-using System.Drawing;
+using PdfSharp.Drawing;
 
 namespace DE.Velmerix.View.PDF.Data
 {
@@ -10,6 +10,6 @@ namespace DE.Velmerix.View.PDF.Data
         /// <summary>
         /// The colour identifies the channel in the legend.
         /// </summary>
-        public Color SeriesColor { get; set; }
+        public XColor SeriesColor { get; set; }
     }
 }

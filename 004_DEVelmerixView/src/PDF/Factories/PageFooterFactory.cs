@@ -43,11 +43,11 @@ namespace DE.Velmerix.View.PDF.Factories
 
         public const String PrefixFontFamily = "Arial";
         public const float PrefixFontSize = 8;
-        public const XFontStyle PrefixFontStyle = XFontStyle.Bold;
+        public const XFontStyleEx PrefixFontStyle = XFontStyleEx.Bold;
 
         public const String ValueFontFamily = "Arial";
         public const float ValueFontSize = 8;
-        public const XFontStyle ValueFontStyle = XFontStyle.Regular;
+        public const XFontStyleEx ValueFontStyle = XFontStyleEx.Regular;
 
         #endregion
 
@@ -130,7 +130,7 @@ namespace DE.Velmerix.View.PDF.Factories
                 VersionPrefix = VersionPrefix,
                 VersionValue = PageData.Version,
                 VersionStringFormat = VersionStringFormat,
-                RecordingTimePrefix = PageData.TimeMode == TimeModeType.AbsoluteUtc
+                RecordingTimePrefix = PageData.TimeMode == TimeModeType.Absolute
                                         ? RecordingTimePrefixAbsolute
                                         : RecordingTimePrefixRelative,
                 RecordingTimeValue = BuildTimeString(PageData.RecordingTime, PageData.TimeMode),

@@ -3,6 +3,7 @@ using DE.Velmerix.View.PDF.Custom;
 using DE.Velmerix.View.PDF.Data;
 using PdfSharp.Drawing;
 using System;
+using System.IO;
 
 namespace DE.Velmerix.View.PDF.Factories
 {
@@ -15,7 +16,7 @@ namespace DE.Velmerix.View.PDF.Factories
 
         public const String TitleFontFamily = "Arial";
         public const float TitleFontSize = 20;
-        public const XFontStyle TitleFontStyle = XFontStyle.Bold;
+        public const XFontStyleEx TitleFontStyle = XFontStyleEx.Bold;
 
         /// <summary>
         /// This constant defines the base line thickness.
@@ -44,15 +45,30 @@ namespace DE.Velmerix.View.PDF.Factories
             // static PageData members.
             return new PrintablePageHeader()
             {
-                ApplicationImage = (XImage)PageData.ApplicationImage,
+                ApplicationImage = ToXImage(PageData.ApplicationImage),
                 Title = PageData.DocumentTitle,
                 TitleColor = PrintableDefaults.DefaultTextColor,
                 TitleFont = TitleFont,
                 TitleStringFormat = XStringFormats.Center,
-                CompanyImage = (XImage)PageData.CompanyImage,
+                CompanyImage = ToXImage(PageData.CompanyImage),
                 BaseLineColor = BaseLineColor,
                 BaseLineThickness = BaseLineThickness
             };
+        }
+
+        /// <summary>
+        /// The PDF image of a logo, passed on as PNG; none for no logo.
+        /// </summary>
+        private static XImage ToXImage(System.Drawing.Image image)
+        {
+            if (image == null)
+            {
+                return null;
+            }
+            MemoryStream stream = new MemoryStream();
+            image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+            stream.Position = 0;
+            return XImage.FromStream(stream);
         }
     }
 }
