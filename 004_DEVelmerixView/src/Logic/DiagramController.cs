@@ -185,7 +185,7 @@ namespace DE.Velmerix.View.Logic
             // Draining discards samples still queued, so they never appear after a later restart.
             foreach (var consumerDataQueue in this.consumerDataQueues.Values)
             {
-                ((ConsumerDataQueue)consumerDataQueue).GetAllChannelMeasurementValues();
+                ((ArctionLightningChartLib.ConsumerDataQueue)consumerDataQueue).GetAllChannelMeasurementValues();
             }
 
             Logger.Debug("Stopping diagram controller succeeded!");
@@ -273,7 +273,7 @@ namespace DE.Velmerix.View.Logic
                     {
                         var consumerId = item.ConsumerId;
                        
-                        var dataQueue = new ConsumerDataQueue();
+                        var dataQueue = new ArctionLightningChartLib.ConsumerDataQueue();
 
                         // Dictionary Add throws on a consumer id that is already registered,
                         // aborting the whole call partway through.
@@ -544,7 +544,7 @@ namespace DE.Velmerix.View.Logic
                     {
                         // Draining takes the queued samples, so each sample is handed to exactly
                         // one diagram update.
-                        var data = ((ConsumerDataQueue)this.consumerDataQueues[consumer]).GetAllChannelMeasurementValues();
+                        var data = ((ArctionLightningChartLib.ConsumerDataQueue)this.consumerDataQueues[consumer]).GetAllChannelMeasurementValues();
 
                         // The drain returns an empty list, not null, when nothing is queued, so
                         // diagrams get empty entries too.
