@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -56,18 +57,33 @@ namespace DE.Velmerix.View.Tests
                     Shown.Add(form.Text + ": " + string.Join(" ", texts.Where(text => !string.IsNullOrEmpty(text))));
                 }
                 OnModal?.Invoke(form);
-                form.DialogResult = Answer;
+                if (form.Visible && form.DialogResult == DialogResult.None)
+                {
+                    form.DialogResult = Answer;
+                }
             }
         }
 
         public static T Run<T>(Func<T> function)
         {
-            return (T)invoker.Invoke(function);
+            try
+            {
+                return (T)invoker.Invoke(function);
+            }
+            catch (TargetInvocationException exception)
+            {
+                ExceptionDispatchInfo.Capture(exception.GetBaseException()).Throw();
+                throw;
+            }
         }
 
         public static void Run(Action action)
         {
-            invoker.Invoke(action);
+            Run<object>(() =>
+            {
+                action();
+                return null;
+            });
         }
 
         /// <summary>Lets the UI thread work for a while (timers, painting).</summary>
@@ -94,7 +110,15 @@ namespace DE.Velmerix.View.Tests
 
         public static object Call(object owner, string name, params object[] arguments)
         {
-            return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).Invoke(owner, arguments);
+            try
+            {
+                return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).Invoke(owner, arguments);
+            }
+            catch (TargetInvocationException exception)
+            {
+                ExceptionDispatchInfo.Capture(exception.InnerException).Throw();
+                throw;
+            }
         }
     }
 }

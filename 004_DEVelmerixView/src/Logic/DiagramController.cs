@@ -348,6 +348,13 @@ namespace DE.Velmerix.View.Logic
 
                         this.measureDataProvider.UnregisterDataConsumers(consumerIds);
                     }
+                    else
+                    {
+                        // A diagram without channels only leaves the registered diagrams, so no
+                        // later measurement updates it.
+                        this.diagramChannels.Remove(diagramIdentifier);
+                        this.registeredDiagrams.Remove(diagramIdentifier);
+                    }
                 }
 
                 Logger.Debug("Unregistering consumer(s)! succeeded!");

@@ -487,7 +487,7 @@ namespace DE.Velmerix.View.Main
             _diagramsNodeExpandAllToolStripMenuItem.Visible = !IsFullExpanded(treeNode);
             _diagramsNodeCollapseToolStripMenuItem.Visible = treeNode.IsExpanded && (treeNode.Nodes.Count > 0);
 
-            _diagramsNodeContextMenuStrip.Show(_deviceTreeView, mousePoint);
+            _diagramsNodeContextMenuStrip.Show(_diagrammTreeView, mousePoint);
           }
           break;
 
@@ -1302,7 +1302,7 @@ namespace DE.Velmerix.View.Main
         DiagramControl diagramControl = _treeNodeDiagramMap[selectedDiagramTreeNode];
 
         string localizedTitle = GetResourceValue("MsgBox_Error_DeleteChannelTitle");
-        string message = string.Format(GetResourceValue("MsgBox_Error_DeleteChannel"), treeNodeToDelete.Text);
+        string message = string.Format(GetResourceValue("MsgBox_Error_DeleteChannel"), treeNodeToDelete.Text, selectedDiagramTreeNode.Text);
         // The second button, No, is the default, so pressing Enter does not delete.
         DialogResult dialogResult = MessageBox.Show(this, message, localizedTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
 
@@ -1319,7 +1319,7 @@ namespace DE.Velmerix.View.Main
         Singleton<DiagramController>.Instance.UnregisterDataRecordings(new List<string>(1) {((ChannelBaseType) treeNodeToDelete.Tag).ChannelId});
         // The node is removed only after both unregister calls succeed. If either throws, the tree
         // still shows the channel.
-        _diagrammTreeView.Nodes.Remove(treeNodeToDelete);
+        treeNodeToDelete.Remove();
       }
       catch (Exception exception)
       {
@@ -2001,7 +2001,7 @@ namespace DE.Velmerix.View.Main
             physicalChannelIds.Add(channel.ChannelId);
           }
 
-          if(diagramType.MaximumDisplayRangeSpecified && diagramType.MaximumDisplayRangeSpecified) 
+          if(diagramType.MinimumDisplayRangeSpecified && diagramType.MaximumDisplayRangeSpecified) 
           {
             diagramControl.MinimumDisplayRange = diagramType.MinimumDisplayRange;
             diagramControl.MaximumDisplayRange = diagramType.MaximumDisplayRange;
@@ -2118,8 +2118,8 @@ namespace DE.Velmerix.View.Main
       try
       {
         // An empty format string is used if the resource is missing, so the message can come out
-        // blank.
-        string messageWithChannels = string.Format(GetResourceValue("MsgBox_Error_DeleteDiagramWithChs") ?? "", diagramControl.DiagramText);
+        // blank. The message names the diagram and its number of channels.
+        string messageWithChannels = string.Format(GetResourceValue("MsgBox_Error_DeleteDiagramWithChs") ?? "", diagramControl.DiagramText, diagramControl.DiagramProperties.ChannelPropertiesMap.Count);
         string messageWithoutChannels = string.Format(GetResourceValue("MsgBox_Error_DeleteDiagram"), diagramControl.DiagramText);
         string message = diagramControl.HasChannels ? (messageWithChannels) : (messageWithoutChannels);
         string title = GetResourceValue("MsgBox_Error_DeleteDiagramTitle");
@@ -2137,11 +2137,16 @@ namespace DE.Velmerix.View.Main
         {
           DeleteDiagramChannels(diagramControl, false);
         }
+        else
+        {
+          // A diagram without channels is still registered with the controller.
+          Singleton<DiagramController>.Instance.UnregisterConsumers(new Dictionary<int, List<int>>(1) {{diagramControl.DiagramId, new List<int>()}});
+        }
 
         // The node must leave the tree and both maps before the container removal. Container
         // events may fire during removal and read these maps.
         TreeNode diagramTreeNode = _diagramTreeNodeMap[diagramControl];
-        _diagrammTreeView.Nodes.Remove(diagramTreeNode);
+        diagramTreeNode.Remove();
         _diagramTreeNodeMap.Remove(diagramControl);
         _treeNodeDiagramMap.Remove(diagramTreeNode);
 
@@ -2158,7 +2163,7 @@ namespace DE.Velmerix.View.Main
       catch (Exception exception)
       {
         Logger.Error("Deleting diagram failed! ", exception);
-        string message = GetResourceValue("MsgBox_Error_DeletingDiagram_Failed");
+        string message = string.Format(GetResourceValue("MsgBox_Error_DeletingDiagram_Failed"), diagramControl.DiagramText);
         string title = GetResourceValue("MsgBox_Error_DeleteDiagramTitle");
         MessageBox.Show(this, message, title, MessageBoxButtons.OK, MessageBoxIcon.Hand);
       }
@@ -2198,10 +2203,10 @@ namespace DE.Velmerix.View.Main
           List<string> physicalChannelIdList = new List<string>();
           physicalChannelIdList.AddRange(from ChannelProperties channelProperties in diagramProperties.ChannelPropertiesMap.Values
                                          select channelProperties.ChannelType.ChannelId);
-          physicalChannelIds = new HashSet<string>(physicalChannelIdList);
+          physicalChannelIds.UnionWith(physicalChannelIdList);
 
           TreeNode diagramTreeNode = _diagramTreeNodeMap[diagramControl];
-          _diagrammTreeView.Nodes.Remove(diagramTreeNode);
+          diagramTreeNode.Remove();
           _diagramTreeNodeMap.Remove(diagramControl);
           _treeNodeDiagramMap.Remove(diagramTreeNode);
           _diagramContainer.RemoveDiagramControl(diagramControl);
@@ -2262,7 +2267,7 @@ namespace DE.Velmerix.View.Main
         Logger.Error("Unregistering of channels failed!", exception);
         if (askUser)
         {
-          string message = GetResourceValue("MsgBox_Error_DeleteAllChsInDiagramFailed");
+          string message = string.Format(GetResourceValue("MsgBox_Error_DeleteAllChsInDiagramFailed"), diagramControl.DiagramText);
           string title = GetResourceValue("MsgBox_Error_DeleteAllChsInDiagramTitle");
           MessageBox.Show(this, message, title, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
@@ -2651,7 +2656,10 @@ namespace DE.Velmerix.View.Main
           }
         }
 
-        return IsFullExpanded(childNode);
+        if (!IsFullExpanded(childNode))
+        {
+          return false;
+        }
       }
       return true;
     }

@@ -687,7 +687,7 @@ namespace DE.Velmerix.View.Properties
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Diagram &apos;{0}&apos; cannot be deleted as it has {1} channel(s) as a member. \n\nTo delete it, you first have to delete all channels of this diagram before you can delete the diagram itself..
+        ///   Looks up a localized string similar to Diagram &apos;{0}&apos; has {1} channel(s) as a member. \n\nDo you want to delete the diagram together with its channels?.
         /// </summary>
         internal static string MsgBox_Error_DeleteDiagramWithChs {
             get {

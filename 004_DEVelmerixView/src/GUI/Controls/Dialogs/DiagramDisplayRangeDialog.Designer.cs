@@ -169,10 +169,7 @@ namespace DE.Velmerix.View.GUI.Controls.Dialogs
             DisplayRangeErrorProvider.Clear();
             DiagramDisplayRangeDialogOKButton.Enabled = true;
 
-            if (!_diagramControl.HasChannels)
-            {
-                DiagramDisplayRangeDialogResetButton.Enabled = false;
-            }
+            DiagramDisplayRangeDialogResetButton.Enabled = _diagramControl.HasChannels;
 
             MinimumDisplayRangeTextBox.Text = Convert.ToString(_minimumDisplayRange, CultureInfo.InvariantCulture);
             MaximumDisplayRangeTextBox.Text = Convert.ToString(_maximumDisplayRange, CultureInfo.InvariantCulture);
