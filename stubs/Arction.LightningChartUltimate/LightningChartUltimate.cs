@@ -153,6 +153,7 @@ namespace Arction.LightningChartUltimate
             {
                 StringFormat center = new StringFormat { Alignment = StringAlignment.Center };
                 int divisions = Math.Max(1, x.MajorDivCount);
+                float labelsEnd = float.MinValue;
                 for (int i = 0; i <= divisions; i++)
                 {
                     double value = x.Minimum + xRange * i / divisions;
@@ -160,7 +161,13 @@ namespace Arction.LightningChartUltimate
                     g.DrawLine(grid, left, plot.Top, left, plot.Bottom);
                     double shown = wrapping && value < x.ScrollPosition - xRange ? value + xRange : value;
                     string label = x.RaiseFormatValueLabel(shown) ?? x.DateOrigin.Date.AddSeconds(shown).ToString(x.LabelsTimeFormat);
-                    g.DrawString(label, x.LabelsFont ?? Font, text, left, plot.Bottom + 4, center);
+                    // Labels that would overlap the previous one are left out.
+                    float half = g.MeasureString(label, x.LabelsFont ?? Font).Width / 2;
+                    if (left - half > labelsEnd)
+                    {
+                        g.DrawString(label, x.LabelsFont ?? Font, text, left, plot.Bottom + 4, center);
+                        labelsEnd = left + half + 4;
+                    }
                 }
                 for (int i = 0; i <= 5; i++)
                 {

@@ -108,6 +108,11 @@ namespace DE.Velmerix.View.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Static).GetValue(owner);
         }
 
+        public static T Property<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        }
+
         public static object Call(object owner, string name, params object[] arguments)
         {
             try

@@ -937,8 +937,8 @@ namespace DE.Velmerix.View.Main
     /// </summary>
     private void customKeysHandler(object sender, KeyEventArgs e)
     {
-      // handle the F9 key
-      if (e.KeyCode == Keys.F9 && (measuringMode != MeasuringMode.IsStarted))
+      // handle the F9 key: only where the Start button is enabled (online, with channels)
+      if (e.KeyCode == Keys.F9 && (measuringMode != MeasuringMode.IsStarted) && startStopToolStripButton.Enabled)
       {                
         e.Handled = true;                
         startStopToolStripButton_Click(sender, new EventArgs()); 
