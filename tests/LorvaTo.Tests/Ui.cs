@@ -56,7 +56,17 @@ namespace DE.Velmerix.View.Tests
                 {
                     Shown.Add(form.Text + ": " + string.Join(" ", texts.Where(text => !string.IsNullOrEmpty(text))));
                 }
-                OnModal?.Invoke(form);
+                try
+                {
+                    OnModal?.Invoke(form);
+                }
+                catch (Exception exception)
+                {
+                    lock (Shown)
+                    {
+                        Shown.Add("OnModal failed: " + exception);
+                    }
+                }
                 if (form.Visible && form.DialogResult == DialogResult.None)
                 {
                     form.DialogResult = Answer;
@@ -105,7 +115,14 @@ namespace DE.Velmerix.View.Tests
 
         public static T Field<T>(object owner, string name)
         {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Static).GetValue(owner);
+            for (Type type = owner.GetType(); ; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Static);
+                if (field != null)
+                {
+                    return (T)field.GetValue(owner);
+                }
+            }
         }
 
         public static T Property<T>(object owner, string name)

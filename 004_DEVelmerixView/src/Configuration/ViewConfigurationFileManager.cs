@@ -194,7 +194,7 @@ namespace DE.Velmerix.View.Configuration
             return bytes;
         }
 
-        public static string NewLorvaToSetupName = Resources.NewLorvaToSetupName;
+        public static string NewLorvaToSetupName = Resources.NewLorvaToSetupName + ViewConfigurationFileExtension;
 
         /// <summary>
         /// The directory name

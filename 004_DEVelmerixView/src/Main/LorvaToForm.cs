@@ -751,6 +751,8 @@ namespace DE.Velmerix.View.Main
                                             {
                                               DiagramTreeNodeList = diagramTreeNodeList,
                                               ViewConfigurationName = _currentViewConfigurationFileInfo.Name,
+                                              // Save keeps the setup in the folder it came from.
+                                              SpecialFileInfo = _currentViewConfigurationFileInfo,
                                               ShowDigitalDisplay = enableDigitalDisplay,
                                               ShowLegend = showLegend,
                                               ScrollMode = (uint) scrollMode,
