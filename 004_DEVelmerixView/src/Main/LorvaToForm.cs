@@ -2472,7 +2472,7 @@ namespace DE.Velmerix.View.Main
     private FileInfo BuildPDFDocumentFileInfo(FileSystemInfo directoryInfo)
     {
       // The PDF takes the setup name up to its first '.'. For example, "Line3.lorvato" gives
-      // "Line3.pdf" in the configured PDF folder, replacing any earlier print of the same setup.
+      // "Line3.pdf" in the configured PDF folder; SavePDFDocument numbers a name already taken.
       string fileName = _currentViewConfigurationFileInfo.Name.Split(SplitCharacter)[0] + ".pdf";
       return new FileInfo(Path.Combine(directoryInfo.FullName, fileName));
     }

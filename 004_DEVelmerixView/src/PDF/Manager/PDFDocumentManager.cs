@@ -2,6 +2,7 @@ using DE.Velmerix.View.Exceptions;
 using DE.Velmerix.View.PDF.Factories;
 using DE.Velmerix.View.Utilities;
 using log4net;
+using PdfSharp.Fonts;
 using PdfSharp.Pdf;
 using System;
 using System.Diagnostics;
@@ -77,6 +78,11 @@ namespace DE.Velmerix.View.PDF.Manager
             // This builder is shared by every call of SavePDFDocument and is cleared before each
             // candidate name is built.
             stringBuilder = new StringBuilder();
+            // PDFsharp's Core build finds no font by itself; the resolver must be set before the first XFont.
+            if (GlobalFontSettings.FontResolver == null)
+            {
+                GlobalFontSettings.FontResolver = new PDFFontResolver();
+            }
         }
 
         #endregion
