@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 using SwitchLibCLI.Interfaces;
+using SwitchLibCLI.Types;
 
 using CANAPI2CLI.Enumerations;
 using CANAPI2CLI.Exceptions;
@@ -28,6 +29,28 @@ namespace CANAPI2CLI
         /// </summary>
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         protected unsafe delegate uint MessageCallback_Delegate(void* pMsg);
+
+        /// <summary>
+        /// Initializes the driver layer, released again by Dispose, and the callback table.
+        /// </summary>
+        public unsafe CanApi2()
+        {
+            try
+            {
+                UInt64 handle = 0;
+                _CA2_STATUS status = Module1.ca2Initialize(&handle);
+                if (status != _CA2_STATUS.CA2_STATUS_SUCCESS)
+                {
+                    throw new CanApi2StatusException((CanApi2Status)status);
+                }
+                layer = new RawLayer(new IntPtr((long)handle));
+                callbacks = new Dictionary<UInt32, MessageCallback_Delegate>();
+            }
+            catch (Exception exception)
+            {
+                throw new CanApi2InitializationException(exception);
+            }
+        }
 
         private void Destroy()
         {

@@ -10,7 +10,7 @@ namespace CANAPI2CLI.Enumerations
         /// <summary>
         /// Zero is the only success value; every other member reports a condition.
         /// </summary>
-        Ok = (0x00000000),
+        Success = (0x00000000),
         InvalidInitReference = (0x00000003),
         OutOfMemory = (0x00000005),
         ChannelNotOpened = (0x00000006),
