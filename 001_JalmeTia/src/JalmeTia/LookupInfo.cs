@@ -10,6 +10,11 @@ namespace JalmeTia
         private IntPtr hName;
         private IntPtr hType;
 
+        public LookupInfo()
+        {
+            mLookupInfoNativePtr = (TorlaRel.LookupInfo*)NativeMethods.@new(48);
+        }
+
         private void OnDispose()
         {
             if (hName != IntPtr.Zero)

@@ -4,6 +4,19 @@ namespace JalmeTia
 {
     public unsafe class MsgCallRequest : MsgHeader, IDisposable
     {
+        public MsgCallRequest() : this(32)
+        {
+        }
+
+        /// <summary>
+        /// Allocates the native record of the given size; its header holds the call request tag.
+        /// </summary>
+        protected MsgCallRequest(ulong size)
+        {
+            this.mMsgHeaderPtr = (TorlaRel.MsgHeader*)NativeMethods.@new(size);
+            Tag = kTagCallRequest;
+        }
+
         // Finalizer, this keeps track of the unmanaged resources and is (should be) called once the GC deletes the object.
         private void ReleaseUnmanaged()
         {
@@ -40,6 +53,10 @@ namespace JalmeTia
     /// </summary>
     public unsafe class MsgCallRequest2 : MsgCallRequest
     {
+        public MsgCallRequest2() : base(36)
+        {
+        }
+
         // Finalizer, this keeps track of the unmanaged resources and is (should be) called once the GC deletes the object.
         private void ReleaseUnmanaged()
         {
@@ -62,6 +79,12 @@ namespace JalmeTia
 
     public unsafe class MsgCallResponse : MsgHeader, IDisposable
     {
+        public MsgCallResponse()
+        {
+            this.mMsgHeaderPtr = (TorlaRel.MsgHeader*)NativeMethods.@new(12);
+            Tag = kTagCallReply;
+        }
+
         // Finalizer, this keeps track of the unmanaged resources and is (should be) called once the GC deletes the object.
         private void ReleaseUnmanaged()
         {
@@ -89,6 +112,12 @@ namespace JalmeTia
 
     public unsafe class MsgLookupRequest : MsgHeader, IDisposable
     {
+        public MsgLookupRequest()
+        {
+            this.mMsgHeaderPtr = (TorlaRel.MsgHeader*)NativeMethods.@new(16);
+            Tag = kTagLookupRequest;
+        }
+
         // Finalizer, this keeps track of the unmanaged resources and is (should be) called once the GC deletes the object.
         private void ReleaseUnmanaged()
         {
@@ -116,6 +145,12 @@ namespace JalmeTia
 
     public unsafe class MsgLookupResponse : MsgHeader, IDisposable
     {
+        public MsgLookupResponse()
+        {
+            this.mMsgHeaderPtr = (TorlaRel.MsgHeader*)NativeMethods.@new(40);
+            Tag = kTagLookupResponse;
+        }
+
         // Finalizer, this keeps track of the unmanaged resources and is (should be) called once the GC deletes the object.
         private void ReleaseUnmanaged()
         {
