@@ -103,7 +103,7 @@ namespace DE.Velmerix.View.Tests
             DiagramControl engine = NewDiagramWith("Engine control");
             Assert.Equal(new[] { "ECU.Speed" }, engine.PhysicalChannelConsumerMap.Keys);
             Assert.Equal(2, Recordings["ECU.Speed"].Count);
-            Assert.Contains(Ui.TakeShown(), message => message.Contains("Coolant temperature") && message.Contains("no matching unit"));
+            Assert.Contains(Ui.TakeShown(), message => message.Contains("Channels cannot be added: there is no matching unit available in a profile. Considered channels:") && message.Contains("Throttle position") && !message.Contains("{0}"));
 
             // A channel dropped on the empty part of the container gets a diagram of its own.
             TreeNode node = Node("BCU.Pressure");

@@ -1350,7 +1350,8 @@ namespace DE.Velmerix.View.GUI.Controls
                         }
 
                         result.AppendLine();
-                        result.AppendLine(wrongUnit.Count == 1 ? GetResourceValue("MsgBox_Error_ChNoMatchingUnit") : GetResourceValue("MsgBox_Error_ChsNoMatchingUnit"));
+                        result.AppendLine(string.Format(wrongUnit.Count == 1 ? GetResourceValue("MsgBox_Error_ChNoMatchingUnit") : GetResourceValue("MsgBox_Error_ChsNoMatchingUnit"),
+                            string.Join(Environment.NewLine, wrongUnit.Select(channel => channel.DisplayName))));
                         result.AppendLine();
 
                         break;
