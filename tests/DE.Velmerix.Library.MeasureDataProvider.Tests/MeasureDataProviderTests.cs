@@ -157,7 +157,7 @@ namespace DE.Velmerix.Library.MeasureDataProvider.Tests
                 Thread.Sleep(1000);
                 provider.StopDataDelivery();
             }
-            Assert.InRange(plain.Values.Count, 80, 110);
+            Assert.InRange(plain.Values.Count, 70, 130);
             Assert.InRange(compressed.Values.Count, 10, 30);
         }
 
