@@ -12,8 +12,6 @@ namespace DE.Velmerix.Library.MeasureDataProvider;
 /// </summary>
 public partial class MeasureDataProvider
 {
-    private IMeasureDataProviderErrorInformationHandler errorInformationHandler;
-
     private static void Check(Result result)
     {
         if (result != Result.OK)
@@ -69,7 +67,6 @@ public partial class MeasureDataProvider
             ClearChannelHashMappings();
             throw new MeasureDataProviderErrorException(result);
         }
-        this.errorInformationHandler = measurementSystemRegisterParameter.MeasureDataProviderErrorInformationHandler;
         this.dataDeliveryDelegate = new DataDeliveryDelegate(this.DeliverData);
     }
 

@@ -28,6 +28,23 @@ namespace DE.Velmerix.Library.MeasureDataProvider.Tests
         {
         }
 
+        private sealed class Information : IMeasureDataProviderErrorInformationHandler
+        {
+            public DateTime Start;
+            public DateTime FirstValue;
+            public uint Filling;
+
+            public void BusError(uint busIndex) { }
+            public void FrameFifoOverrrunError() { }
+            public void FifoFillingLevelInfo(uint current, uint maximum) => Filling = Math.Max(Filling, current);
+            public void MeasurementDurationInfo(TimeSpan duration) { }
+            public void MeasurementStartInfo(DateTime startTime) => Start = startTime;
+            public void FirstFifoValueTimestampInfo(DateTime firstValueTime) => FirstValue = firstValueTime;
+            public void ChannelFifoOverrunError(string channelId) { }
+            public void ChannelFrameTimeOutError(string channelId) { }
+            public void ChannelDesignatedValue(string channelId, ErrorStateType designatedValue) { }
+        }
+
         private static MeasurementConfigurationType Example(string name)
         {
             using (FileStream stream = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Examples", name)))
@@ -37,10 +54,10 @@ namespace DE.Velmerix.Library.MeasureDataProvider.Tests
         }
 
         // Registers as DiagramController does: configuration, recording, then one consumer of group 1.
-        private static MeasureDataProvider Register(MeasurementConfigurationType configuration, string channelId, Queue queue, uint refreshRate = 50, uint pixelTimeRatio = 0)
+        private static MeasureDataProvider Register(MeasurementConfigurationType configuration, string channelId, Queue queue, uint refreshRate = 50, uint pixelTimeRatio = 0, Information information = null)
         {
             MeasureDataProvider provider = new MeasureDataProvider();
-            provider.RegisterMeasurementSystem(new MeasurementSystemRegisterParameter { CommonBufferSize = 134217728, MeasurementConfiguration = configuration });
+            provider.RegisterMeasurementSystem(new MeasurementSystemRegisterParameter { CommonBufferSize = 134217728, MeasurementConfiguration = configuration, MeasureDataProviderErrorInformationHandler = information });
             provider.RegisterDataRecordings(new List<string> { channelId });
             provider.RegisterDataConsumer(new List<DataConsumerRegisterParameter>
             {
@@ -64,7 +81,8 @@ namespace DE.Velmerix.Library.MeasureDataProvider.Tests
         public void ExampleRegistersAndDeliversValuesInRangeWithRisingTimeStamps(string example, string channelId, double minimum, double maximum)
         {
             Queue queue = new Queue();
-            using (MeasureDataProvider provider = Register(Example(example), channelId, queue))
+            Information information = new Information();
+            using (MeasureDataProvider provider = Register(Example(example), channelId, queue, information: information))
             {
                 provider.StartDataDelivery();
                 Thread.Sleep(1000);
@@ -81,6 +99,11 @@ namespace DE.Velmerix.Library.MeasureDataProvider.Tests
 
                 Thread.Sleep(200);
                 Assert.Equal(batches, queue.Batches.Count);
+
+                // The handler hears the start, the first value's time and the buffer's filling.
+                Assert.InRange((DateTime.Now - information.Start).TotalSeconds, 1, 3);
+                Assert.Equal(information.Start, information.FirstValue);
+                Assert.True(information.Filling > 0);
             }
         }
 
