@@ -64,45 +64,29 @@ public partial class MdplMarshal
 
     protected unsafe Result ConvertCanDeviceTypeManaged(CANDeviceType canDevice, MeasurementSystemParameters @params, MeasurementSystemParameterCounter counter)
     {
-        tagDeviceConfiguration* dst = ConvertDeviceManaged(canDevice, @params, counter, (uint)canDevice.CANChannel.Length);
-        foreach (MessageBasedChannelType canChannel in canDevice.CANChannel)
-        {
-            tagChannelConfiguration* channel = @params.Channels + counter.ChannelCount;
-            channel->ChannelType = tagChannelType.MessageBased;
-            channel->MessageRate = canChannel.MessageRate;
-            Result result = ConvertChannelManaged(channel, canChannel, counter);
-            if (result != Result.OK)
-            {
-                return result;
-            }
-        }
-        return ConvertStringManaged(dst->DisplayName, 256, canDevice.DisplayName);
+        return ConvertDeviceManaged(canDevice, canDevice.CANChannel, @params, counter);
     }
 
     protected unsafe Result ConvertGatewayDeviceTypeManaged(GatewayDeviceType gatewayDevice, MeasurementSystemParameters @params, MeasurementSystemParameterCounter counter)
     {
-        tagDeviceConfiguration* dst = ConvertDeviceManaged(gatewayDevice, @params, counter, (uint)gatewayDevice.GatewayChannel.Length);
-        foreach (MemoryVariableBasedChannelType xcpChannel in gatewayDevice.GatewayChannel)
+        return ConvertDeviceManaged(gatewayDevice, gatewayDevice.GatewayChannel, @params, counter);
+    }
+
+    private unsafe Result ConvertDeviceManaged(BaseDeviceType device, ChannelBaseType[] channels, MeasurementSystemParameters @params, MeasurementSystemParameterCounter counter)
+    {
+        tagDeviceConfiguration* dst = @params.Devices + counter.DeviceCount;
+        dst->DataSourceIndex = counter.DataSourceCount;
+        dst->FirstChannel = counter.ChannelCount;
+        dst->ChannelCount = (uint)channels.Length;
+        foreach (ChannelBaseType channel in channels)
         {
-            tagChannelConfiguration* channel = @params.Channels + counter.ChannelCount;
-            channel->ChannelType = tagChannelType.MemoryVariableBased;
-            channel->EventChannelNumber = xcpChannel.EventChannelNumber;
-            Result result = ConvertChannelManaged(channel, xcpChannel, counter);
+            Result result = ConvertChannelManaged(@params.Channels + counter.ChannelCount, channel, counter);
             if (result != Result.OK)
             {
                 return result;
             }
         }
-        return ConvertStringManaged(dst->DisplayName, 256, gatewayDevice.DisplayName);
-    }
-
-    private unsafe tagDeviceConfiguration* ConvertDeviceManaged(BaseDeviceType device, MeasurementSystemParameters @params, MeasurementSystemParameterCounter counter, uint channelCount)
-    {
-        tagDeviceConfiguration* dst = @params.Devices + counter.DeviceCount;
-        dst->DataSourceIndex = counter.DataSourceCount;
-        dst->FirstChannel = counter.ChannelCount;
-        dst->ChannelCount = channelCount;
-        return dst;
+        return ConvertStringManaged(dst->DisplayName, 256, device.DisplayName);
     }
 
     /// <summary>
@@ -110,6 +94,16 @@ public partial class MdplMarshal
     /// </summary>
     private unsafe Result ConvertChannelManaged(tagChannelConfiguration* dst, ChannelBaseType channel, MeasurementSystemParameterCounter counter)
     {
+        if (channel is MessageBasedChannelType canChannel)
+        {
+            dst->ChannelType = tagChannelType.MessageBased;
+            dst->MessageRate = canChannel.MessageRate;
+        }
+        else if (channel is MemoryVariableBasedChannelType xcpChannel)
+        {
+            dst->ChannelType = tagChannelType.MemoryVariableBased;
+            dst->EventChannelNumber = xcpChannel.EventChannelNumber;
+        }
         dst->DeviceIndex = counter.DeviceCount;
         dst->YMinimum = channel.YMinimum;
         dst->YMaximum = channel.YMaximum;

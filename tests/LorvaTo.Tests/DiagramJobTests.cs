@@ -43,18 +43,11 @@ namespace DE.Velmerix.View.Tests
             Ui.Run(() => Ui.Call(Form, name, sender, e ?? EventArgs.Empty));
         }
 
-        internal DiagramControl NewDiagram()
-        {
-            Handler("newDiagramToolStripButton_Click");
-            return Diagrams.Single(diagram => !Diagrams0.Contains(diagram));
-        }
-
-        private List<DiagramControl> Diagrams0 = new List<DiagramControl>();
-
         internal DiagramControl NewDiagramWith(params string[] nodeNames)
         {
-            Diagrams0 = Diagrams;
-            DiagramControl diagram = NewDiagram();
+            List<DiagramControl> before = Diagrams;
+            Handler("newDiagramToolStripButton_Click");
+            DiagramControl diagram = Diagrams.Single(added => !before.Contains(added));
             foreach (string nodeName in nodeNames)
             {
                 Drop(diagram, nodeName);
