@@ -435,6 +435,11 @@ internal static unsafe class Module1
                         continue;
                     }
                     ulong to = bucketNs == 0 ? now : now / bucketNs * bucketNs - 1;
+                    // After a change to larger buckets, the current bucket may end before what was delivered.
+                    if (to < consumer.NextTick)
+                    {
+                        continue;
+                    }
                     tagMeasureValue[] values = Take(consumer, consumer.NextTick, to, consumer.PixelTimeRatio);
                     consumer.NextTick = to + 1;
                     if (values.Length > 0)

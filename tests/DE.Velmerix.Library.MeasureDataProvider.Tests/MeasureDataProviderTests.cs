@@ -177,11 +177,16 @@ namespace DE.Velmerix.Library.MeasureDataProvider.Tests
                     new DataConsumerRegisterParameter { DataDeliveryParameter = new DataDeliveryParameter(9, 2, "XCP.Engine.Speed", new DataDeliveryProperties(50, 781250, 0)), MeasureDataConsumer = compressed }
                 });
                 provider.StartDataDelivery();
-                Thread.Sleep(1000);
+                Thread.Sleep(750);
+                // Compression on in the middle of a bucket, as a window resize while measuring does: 3906250 * 128 ns is 500 ms.
+                provider.ChangeDataConsumerProperties(new List<DataDeliveryChangeParameter> { new DataDeliveryChangeParameter { ConsumerId = 7, Properties = new DataDeliveryProperties(50, 3906250, 0) } });
+                Thread.Sleep(450);
                 provider.StopDataDelivery();
             }
-            Assert.InRange(plain.Values.Count, 70, 130);
-            Assert.InRange(compressed.Values.Count, 10, 30);
+            List<MeasurementValue> values = plain.Values;
+            Assert.InRange(values.Count, 55, 100);
+            Assert.True(values.Zip(values.Skip(1), (a, b) => a.Ticks < b.Ticks).All(rising => rising));
+            Assert.InRange(compressed.Values.Count, 12, 36);
         }
 
         [Fact]
