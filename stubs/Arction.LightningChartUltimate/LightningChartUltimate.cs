@@ -1,9 +1,11 @@
 // Stand-in for the LightningChart chart control (Arction.LightningChartUltimate), a renderer that
 // cannot be had here. It has only the members the program uses: a Windows Forms control that keeps
 // its series points, axis ranges, scroll position, band, title and legend, paints them plainly and
-// saves that painting as PNG.
+// saves that painting as PNG. Like the real control, it paints again when the program changes the
+// title, the legend's visibility or the series list.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
@@ -89,7 +91,8 @@ namespace Arction.LightningChartUltimate
         public LightningChartUltimate()
         {
             DoubleBuffered = true;
-            ViewXY = new ViewXY();
+            ViewXY = new ViewXY(Invalidate);
+            Title = new ChartTitle(Invalidate);
         }
 
         public string LicenseKey { get; set; }
@@ -98,7 +101,7 @@ namespace Arction.LightningChartUltimate
         public Fill Background { get; } = new Fill();
         public RenderOptions RenderOptions { get; } = new RenderOptions();
         public ViewXY ViewXY { get; }
-        public ChartTitle Title { get; } = new ChartTitle();
+        public ChartTitle Title { get; }
 
         public void BeginUpdate()
         {
@@ -237,7 +240,24 @@ namespace Arction.LightningChartUltimate.Titles
 {
     public class ChartTitle
     {
-        public string Text { get; set; } = string.Empty;
+        private readonly Action changed;
+        private string text = string.Empty;
+
+        internal ChartTitle(Action changed)
+        {
+            this.changed = changed;
+        }
+
+        public string Text
+        {
+            get => text;
+            set
+            {
+                text = value;
+                changed();
+            }
+        }
+
         public ChartTitleAlignment Align { get; set; }
         public int Angle { get; set; }
         public Font Font { get; set; }
@@ -431,7 +451,24 @@ namespace Arction.LightningChartUltimate.Views
 {
     public class LegendBox
     {
-        public bool Visible { get; set; }
+        private readonly Action changed;
+        private bool visible;
+
+        internal LegendBox(Action changed)
+        {
+            this.changed = changed;
+        }
+
+        public bool Visible
+        {
+            get => visible;
+            set
+            {
+                visible = value;
+                changed();
+            }
+        }
+
         public LegendBoxLayout Layout { get; set; }
         public bool MoveByMouse { get; set; }
         public bool ShowCheckboxes { get; set; }
@@ -469,16 +506,41 @@ namespace Arction.LightningChartUltimate.Views
         public MouseButtonAction RightMouseButtonAction { get; set; }
     }
 
+    /// <summary>
+    /// The chart's series; removing one paints the chart again.
+    /// </summary>
+    public class PointLineSeriesCollection : Collection<PointLineSeries>
+    {
+        private readonly Action changed;
+
+        internal PointLineSeriesCollection(Action changed)
+        {
+            this.changed = changed;
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            base.RemoveItem(index);
+            changed();
+        }
+    }
+
     public class ViewXY
     {
+        internal ViewXY(Action changed)
+        {
+            LegendBox = new LegendBox(changed);
+            PointLineSeries = new PointLineSeriesCollection(changed);
+        }
+
         public List<AxisX> XAxes { get; } = new List<AxisX> { new AxisX() };
         public List<AxisY> YAxes { get; } = new List<AxisY> { new AxisY() };
-        public LegendBox LegendBox { get; } = new LegendBox();
+        public LegendBox LegendBox { get; }
         public AxisLayout AxisLayout { get; } = new AxisLayout();
         public ZoomPanOptions ZoomPanOptions { get; } = new ZoomPanOptions();
         public Padding Margins { get; set; } = new Padding(40, 30, 20, 30);
         public bool DropOldSeriesData { get; set; }
         public List<Band> Bands { get; } = new List<Band>();
-        public List<PointLineSeries> PointLineSeries { get; } = new List<PointLineSeries>();
+        public PointLineSeriesCollection PointLineSeries { get; }
     }
 }
