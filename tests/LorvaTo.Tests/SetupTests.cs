@@ -185,8 +185,19 @@ namespace DE.Velmerix.View.Tests
                 });
                 return file;
             };
+            // The dialog shows its whole message and its OK button inside it.
+            bool[] laidOut = null;
+            Ui.OnModal = dialog =>
+            {
+                Label message = Ui.Field<Label>(dialog, "messageLabel");
+                Func<Control, bool> inside = control => dialog.ClientRectangle.Contains(dialog.RectangleToClient(control.RectangleToScreen(control.ClientRectangle)));
+                laidOut = new[] { inside(message), inside(Ui.Field<Button>(dialog, "okButton")),
+                    TextRenderer.MeasureText(message.Text, message.Font, new System.Drawing.Size(message.Width, 0), TextFormatFlags.WordBreak).Height <= message.Height };
+            };
             Ui.Run(() => Load(write("Partial", new ChannelBaseType[] { (ChannelBaseType)jobs.Node("ECU.Speed").Tag, channel("Gone.Channel") })));
             Assert.Contains(Ui.TakeShown(), message => message.StartsWith("Channels not found"));
+            Assert.Equal(new[] { true, true, true }, laidOut);
+            Ui.OnModal = null;
             Assert.Equal(new[] { "ECU.Speed" }, jobs.Diagrams.Single().PhysicalChannelConsumerMap.Keys);
             Assert.Equal(new object[] { "Gone.Channel" }, Ui.Field<ListBox>(Ui.Field<NonMatchingChannelDialog>(jobs.Form, "_nonMatchingChannelDialog"), "listBox").Items.Cast<object>());
 
@@ -208,7 +219,16 @@ namespace DE.Velmerix.View.Tests
             jobs.Handler("sixtySecondsToolStripMenuItem_Click");
             jobs.Handler("relativeToolStripMenuItem_Click");
             jobs.Handler("showDigitalToolStripButton_Click");
+            jobs.Handler("showLegendToolStripButton_Click");
 
+            // Each button's tooltip (its Text, when no own tooltip is set) tells what a click does now.
+            Func<string, string> tooltip = name => Ui.Run(() =>
+            {
+                ToolStripButton button = Ui.Field<ToolStripButton>(jobs.Form, name);
+                return string.IsNullOrEmpty(button.ToolTipText) ? button.Text : button.ToolTipText;
+            });
+            Assert.Equal(digital ? "Show digital display" : "Hide digital display", tooltip("showDigitalToolStripButton"));
+            Assert.Equal(first.ShowLegend ? "Hide legend" : "Show legend", tooltip("showLegendToolStripButton"));
             Assert.All(new[] { first, second }, diagram =>
             {
                 Assert.Equal(ScrollModeType.Scrolling, diagram.ScrollMode);
@@ -228,6 +248,7 @@ namespace DE.Velmerix.View.Tests
             jobs.Handler("tenSecondsToolStripMenuItem_Click");
             jobs.Handler("absoluteToolStripMenuItem_Click");
             jobs.Handler("showDigitalToolStripButton_Click");
+            jobs.Handler("showLegendToolStripButton_Click");
         }
 
         [Fact]
