@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DE.Velmerix.View.Main;
@@ -41,6 +42,16 @@ namespace DE.Velmerix.View.Tests
             Assert.True(File.Exists(Path.Combine(directory, LorvaToForm.HelpDirectory, LorvaToForm.HelpFileName)));
             Assert.True(File.Exists(Path.Combine(directory, constant("LicenseFolderName"), constant("log4netLicenseFileName"))));
             Assert.True(File.Exists(Path.Combine(directory, constant("LicenseFolderName"), constant("pdfSharpLicenseFileName"))));
+        }
+
+        [Fact]
+        public void LicenceLinksOpenTheirPages()
+        {
+            Form about = Ui.Field<Form>(program.Form, "_lorvaToAboutBox");
+            Ui.Run(() => Ui.Call(about, "log4netLinkLabel_LinkClicked", null, null));
+            Ui.Run(() => Ui.Call(about, "PDFsharplinkLabel_LinkClicked", null, null));
+
+            Assert.Equal(new[] { "log4net-license.html", "pdfsharp-license.html" }, ProgramFixture.Opened(2).Select(Path.GetFileName).OrderBy(name => name));
         }
     }
 }

@@ -54,8 +54,13 @@ namespace DE.Velmerix.View.Tests
                 });
 
                 jobs.Handler("printToolStripButton_Click");
+                byte[] first = File.ReadAllBytes(Path.Combine(directory, setup + ".pdf"));
                 jobs.Handler("printToolStripMenuItem_Click");
 
+                // Each document is handed to the system's viewer, and the first one stays as it was.
+                Assert.DoesNotContain(Ui.TakeShown(), message => message.Contains("Error Opening PDF Document."));
+                Assert.Equal(new[] { setup + ".pdf", setup + "(1).pdf" }.OrderBy(name => name), ProgramFixture.Opened(2).Select(Path.GetFileName).OrderBy(name => name));
+                Assert.Equal(first, File.ReadAllBytes(Path.Combine(directory, setup + ".pdf")));
                 Assert.Equal(2, Directory.GetFiles(directory).Length);
                 Assert.True(File.Exists(Path.Combine(directory, setup + "(1).pdf")));
                 using (PdfDocument document = PdfReader.Open(Path.Combine(directory, setup + ".pdf"), PdfDocumentOpenMode.Import))

@@ -24,9 +24,30 @@ namespace DE.Velmerix.View.Tests
 
         public string[] StartMessages { get; }
 
+        private static readonly string OpenedList = Path.Combine(Path.GetTempPath(), "LorvaToTestsOpened" + Guid.NewGuid().ToString("N"));
+
+        /// <summary>
+        /// Takes the files the program has handed to xdg-open, waiting a while for the given count.
+        /// </summary>
+        public static string[] Opened(int count)
+        {
+            for (int wait = 0; wait < 50 && (!File.Exists(OpenedList) || File.ReadAllLines(OpenedList).Length < count); wait++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+            string[] opened = File.Exists(OpenedList) ? File.ReadAllLines(OpenedList) : new string[0];
+            File.Delete(OpenedList);
+            return opened;
+        }
+
         public ProgramFixture()
         {
             Directory.SetCurrentDirectory(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "LorvaToTests" + Guid.NewGuid().ToString("N"))).FullName);
+            // An xdg-open first on the path notes what it is asked to open, so no test starts the system's viewers.
+            string bin = Directory.CreateDirectory("bin").FullName;
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" >> '" + OpenedList + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
             Form = Ui.Run(() =>
             {
                 Singleton<MeasurementConfigurationFileManager>.Instance.ReadMeasurementConfiguration(

@@ -1,6 +1,7 @@
 namespace DE.Velmerix.View.Utilities
 {
     using System;
+    using System.Diagnostics;
     using System.Runtime.InteropServices;
 
     public static class FileAndProtocolHelper
@@ -78,6 +79,22 @@ namespace DE.Velmerix.View.Utilities
 
             // A nonzero length means an executable is associated with the extension and verb.
             return pcchOut != 0;
+        }
+
+        /// <summary>
+        /// Opens the file in the program the system has for it. Mono on Linux does not hand a document to
+        /// the desktop, so there xdg-open gets the path.
+        /// </summary>
+        public static void OpenFile(string path)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                Process.Start(new ProcessStartInfo("xdg-open", "\"" + path + "\"") { UseShellExecute = false });
+            }
+            else
+            {
+                Process.Start(path);
+            }
         }
     }
 }

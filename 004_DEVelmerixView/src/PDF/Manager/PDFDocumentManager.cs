@@ -5,7 +5,6 @@ using log4net;
 using PdfSharp.Fonts;
 using PdfSharp.Pdf;
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -187,9 +186,8 @@ namespace DE.Velmerix.View.PDF.Manager
         {
             try
             {
-                // With a file path, Process.Start opens the file in the program the system has
-                // registered for its extension.
-                Process.Start(fileInfo.FullName);
+                // The file opens in the program the system has registered for its extension.
+                FileAndProtocolHelper.OpenFile(fileInfo.FullName);
             }
             catch (Exception exception)
             {

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using DE.Velmerix.View.Utilities;
 
 namespace DE.Velmerix.View.GUI.Controls.Dialogs
 {
@@ -83,15 +84,14 @@ namespace DE.Velmerix.View.GUI.Controls.Dialogs
         {
             FileInfo log4netLicenseFile = new FileInfo(Path.Combine(lorvaToDirectory, LicenseFolderName, log4netLicenseFileName));
 
-            System.Diagnostics.Process.Start(log4netLicenseFile.FullName);
+            FileAndProtocolHelper.OpenFile(log4netLicenseFile.FullName);
         }
         private void PDFsharplinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            // Process.Start hands the path to the shell, which opens the HTML file with the
-            // default browser; a missing file makes the call throw.
+            // The HTML file opens in the default browser; a missing file makes the call throw on Windows.
             FileInfo log4netLicenseFile = new FileInfo(Path.Combine(lorvaToDirectory, LicenseFolderName, pdfSharpLicenseFileName));
 
-            System.Diagnostics.Process.Start(log4netLicenseFile.FullName);
+            FileAndProtocolHelper.OpenFile(log4netLicenseFile.FullName);
         }
         #endregion
         /// <summary>
