@@ -74,6 +74,11 @@ namespace CANAPI2CLI.Tests
                 Assert.Equal(CanApi2Status.HandleNotValid, canApi2.GetLastError());
                 canApi2.SetLastError(CanApi2Status.Success);
                 Assert.Equal(CanApi2Status.Success, canApi2.GetLastError());
+
+                // The layer is released once: a second Dispose leaves the driver without error.
+                canApi2.Dispose();
+                canApi2.Dispose();
+                Assert.Equal(CanApi2Status.Success, canApi2.GetLastError());
             }
         }
 

@@ -158,6 +158,8 @@ namespace JalmeTia.Tests
                 lookupInfo.ObjectName = "Calculator";
                 lookupInfo.ObjectName = "Gateway";
                 Assert.Equal("Gateway", lookupInfo.ObjectName);
+                // A second Dispose frees nothing again.
+                lookupInfo.Dispose();
             }
 
             using (MsgCallResponse response = new MsgCallResponse())

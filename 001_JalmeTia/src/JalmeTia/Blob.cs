@@ -16,7 +16,7 @@ namespace JalmeTia
         {
             mBlobNativePtr = null;
             // Pins the caller's array so its address stays fixed for native code. No native blob
-            // is created, and the pin lasts until explicit disposal.
+            // is created, and the pin lasts until disposal or finalization.
             mExternalBufferHandle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
         }
 
@@ -79,15 +79,15 @@ namespace JalmeTia
 
         protected virtual void Dispose(bool disposing)
         {
-            // Only explicit disposal frees the pin; the finalizer path releases the native blob
-            // alone.
+            // The disposing path and the finalizer path both free the pin and release the native
+            // blob, so a blob that is never disposed does not keep its array pinned.
             if (disposing)
             {
                 OnDispose();
             }
             else
             {
-                ReleaseUnmanaged();
+                OnDispose();
             }
         }
 

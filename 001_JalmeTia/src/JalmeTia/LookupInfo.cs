@@ -20,11 +20,13 @@ namespace JalmeTia
             if (hName != IntPtr.Zero)
             {
                 Marshal.FreeHGlobal(hName);
+                hName = IntPtr.Zero;
             }
 
             if (hType != IntPtr.Zero)
             {
                 Marshal.FreeHGlobal(hType);
+                hType = IntPtr.Zero;
             }
 
             ReleaseUnmanaged();
@@ -71,15 +73,15 @@ namespace JalmeTia
 
         protected virtual void Dispose(bool disposing)
         {
-            // Only explicit disposal frees the name and type strings; the finalizer frees the
-            // record alone.
+            // The name and type strings and the record are all unmanaged memory, so the disposing
+            // path and the finalizer path free them in the same way.
             if (disposing)
             {
                 OnDispose();
             }
             else
             {
-                ReleaseUnmanaged();
+                OnDispose();
             }
         }
 

@@ -57,10 +57,18 @@ namespace CANAPI2CLI
             ReleaseLayer();
         }
 
+        /// <summary>
+        /// Releases the layer once; a later call finds no layer and does nothing.
+        /// </summary>
         private void ReleaseLayer()
         {
+            if (layer == null)
+            {
+                return;
+            }
             IntPtr handle = layer.Handle;
             Module1.ca2Finalize((UInt64)handle.ToInt64());
+            layer = null;
 
             // Keeps this object alive until ca2Finalize has returned.
             GC.KeepAlive(this);
