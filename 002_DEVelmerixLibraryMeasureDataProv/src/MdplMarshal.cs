@@ -224,8 +224,12 @@ public partial class MdplMarshal : IDisposable
 
     protected Result ValidateMessageBasedChannelType(MessageBasedChannelType canChannel, MeasurementSystemParameterCounter counter)
     {
-        // A duplicate identifier is rejected here, so Dictionary.Add below cannot throw for an
-        // existing key. A null identifier is reported as not registered and would reach Add.
+        // A missing or duplicate identifier is rejected here, so Dictionary.Add below cannot
+        // throw for a null or an existing key.
+        if (canChannel.ChannelId == null)
+        {
+            return Result.MissingChannelConfiguration;
+        }
         if (ChannelRegistered(canChannel.ChannelId))
         {
             return Result.ChannelIdentifierNotUnique;
@@ -238,7 +242,7 @@ public partial class MdplMarshal : IDisposable
 
     protected Result ValidateMemoryVaraibleBasedChannelType(MemoryVariableBasedChannelType xcpChannel, MeasurementSystemParameterCounter counter)
     {
-        if (xcpChannel == null)
+        if (xcpChannel == null || xcpChannel.ChannelId == null)
         {
             return Result.MissingChannelConfiguration;
         }

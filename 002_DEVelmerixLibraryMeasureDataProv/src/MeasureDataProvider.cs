@@ -43,8 +43,20 @@ public partial class MeasureDataProvider : MdplMarshal, IMeasureDataProvider
 
     private void ReleaseManagedResources()
     {
-        this.dataConsumersMap.Clear();
         ReleaseNativeResources();
+        FreeDataConsumers();
+    }
+
+    /// <summary>
+    /// Frees the consumers' handles once the core no longer delivers to them.
+    /// </summary>
+    private void FreeDataConsumers()
+    {
+        foreach (GCHandle handle in this.dataConsumersMap.Values)
+        {
+            handle.Free();
+        }
+        this.dataConsumersMap.Clear();
     }
 
     /// <summary>
@@ -126,7 +138,7 @@ public partial class MeasureDataProvider : MdplMarshal, IMeasureDataProvider
         result = (Result)Module1.UnregisterMeasurementSystem(this.hMeasurement);
         this.hMeasurement = (void*)null;
         ClearChannelHashMappings();
-        this.dataConsumersMap.Clear();
+        FreeDataConsumers();
         if (result != 0)
         {
             throw new MeasureDataProviderErrorException(result);

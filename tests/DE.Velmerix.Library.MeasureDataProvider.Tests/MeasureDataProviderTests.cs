@@ -114,6 +114,14 @@ namespace DE.Velmerix.Library.MeasureDataProvider.Tests
             duplicate.Items.OfType<CanBusType>().Single().CANDevices[1].CANChannel[0].ChannelId = "ECU.Speed";
             Assert.Equal(Result.ChannelIdentifierNotUnique, Failure(() => new MeasureDataProvider().RegisterMeasurementSystem(new MeasurementSystemRegisterParameter { MeasurementConfiguration = duplicate })));
 
+            // A channel without an identifier, on a CAN bus or an XCP gateway.
+            MeasurementConfigurationType noCanId = Example("CanBusExample.xml");
+            noCanId.Items.OfType<CanBusType>().Single().CANDevices[1].CANChannel[0].ChannelId = null;
+            Assert.Equal(Result.MissingChannelConfiguration, Failure(() => new MeasureDataProvider().RegisterMeasurementSystem(new MeasurementSystemRegisterParameter { MeasurementConfiguration = noCanId })));
+            MeasurementConfigurationType noXcpId = Example("XcpGatewayExample.xml");
+            noXcpId.Items.OfType<XCPGatewayType>().Single().GatewayDevices[0].GatewayChannel[0].ChannelId = null;
+            Assert.Equal(Result.MissingChannelConfiguration, Failure(() => new MeasureDataProvider().RegisterMeasurementSystem(new MeasurementSystemRegisterParameter { MeasurementConfiguration = noXcpId })));
+
             MeasurementConfigurationType noInfo = Example("CanBusExample.xml");
             noInfo.ConfigurationInfo = null;
             Assert.Equal(Result.MissingMeasurementConfiguration, Failure(() => new MeasureDataProvider().RegisterMeasurementSystem(new MeasurementSystemRegisterParameter { MeasurementConfiguration = noInfo })));
