@@ -404,7 +404,7 @@ namespace Arction.LightningChartUltimate.SeriesXY
         }
     }
 
-    public class PointLineSeries
+    public class PointLineSeries : IDisposable
     {
         private readonly ViewXY owner;
         private readonly AxisX xAxis;
@@ -441,6 +441,14 @@ namespace Arction.LightningChartUltimate.SeriesXY
         }
 
         public void Clear()
+        {
+            Points.Clear();
+        }
+
+        /// <summary>
+        /// A series removed from its chart gives up its points.
+        /// </summary>
+        public void Dispose()
         {
             Points.Clear();
         }

@@ -9,6 +9,7 @@ using DE.Velmerix.View.GUI.Controls;
 using DE.Velmerix.View.Interfaces;
 using DE.Velmerix.View.Logic;
 using DE.Velmerix.View.Main;
+using DE.Velmerix.Library.MeasureDataProvider;
 using Xunit;
 
 namespace DE.Velmerix.View.Tests
@@ -91,6 +92,10 @@ namespace DE.Velmerix.View.Tests
 
             Drop(speed, "ECU.Speed");
             Assert.Contains(Ui.TakeShown(), message => message.Contains("Channel Already Exist!"));
+
+            // A channel the provider refuses is not kept as recorded, so a later try registers it again.
+            Assert.Throws<MeasureDataProviderErrorException>(() => Ui.Run(() => Singleton<DiagramController>.Instance.RegisterDataRecordings(new List<string> { "Gone.Channel" })));
+            Assert.False(Recordings.ContainsKey("Gone.Channel"));
 
             // A device brings its channels; those of another unit than the first are refused.
             DiagramControl engine = NewDiagramWith("Engine control");

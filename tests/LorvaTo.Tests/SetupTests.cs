@@ -11,6 +11,7 @@ using DE.Velmerix.View.GUI.Controls;
 using DE.Velmerix.View.GUI.Controls.Dialogs;
 using DE.Velmerix.View.Logic;
 using DE.Velmerix.View.Objects;
+using DE.Velmerix.View.Utilities;
 using Xunit;
 
 namespace DE.Velmerix.View.Tests
@@ -121,6 +122,11 @@ namespace DE.Velmerix.View.Tests
 
             jobs.Handler("newSetupToolStripMenuItem_Click");
             Assert.Equal("New_View_Setup(1).lorvato", jobs.Form.Text);
+
+            // A setup without diagrams is saved and loaded back as it was.
+            jobs.Handler("saveSetupToolStripMenuItem_Click");
+            Load(Path.Combine(SetupDirectory, "New_View_Setup(1).lorvato"));
+            Assert.Equal(ViewConfigurationState.Existent, State);
         }
 
         [Fact]
@@ -172,19 +178,25 @@ namespace DE.Velmerix.View.Tests
 
             // Channels the configuration lacks: a partial match keeps the rest and names the lost ones.
             Func<string, MessageBasedChannelType> channel = id => new MessageBasedChannelType { ChannelId = id, DisplayName = id };
-            Func<string, ChannelBaseType[], string> write = (name, channels) =>
+            Func<string, ChannelBaseType[], int, string> write = (name, channels, diagrams) =>
             {
-                TreeNodeEx node = new TreeNodeEx { Text = name, MinimumDisplayRange = 0, MaximumDisplayRange = 10 };
-                node.Nodes.AddRange(channels.Select(c => (TreeNode)new TreeNodeEx { Tag = c }).ToArray());
+                List<TreeNodeEx> nodes = Enumerable.Range(0, diagrams).Select(index => new TreeNodeEx { Text = name, MinimumDisplayRange = 0, MaximumDisplayRange = 10 }).ToList();
+                nodes.ForEach(node => node.Nodes.AddRange(channels.Select(c => (TreeNode)new TreeNodeEx { Tag = c }).ToArray()));
                 string file = Path.Combine(OtherDirectory, name + ".lorvato");
                 Singleton<ViewConfigurationFileManager>.Instance.SaveViewConfiguration(new ViewSaveParameter
                 {
-                    DiagramTreeNodeList = new List<TreeNodeEx> { node },
+                    DiagramTreeNodeList = nodes,
                     SpecialFileInfo = new FileInfo(file),
                     TimeInterval = 10
                 });
                 return file;
             };
+            // Nothing left, even where two lost channels share a display name.
+            Ui.Run(() => Load(write("Foreign", new ChannelBaseType[] { channel("Gone.Channel"), new MessageBasedChannelType { ChannelId = "Gone.Other", DisplayName = "Gone.Channel" } }, 1)));
+            Assert.Contains(Ui.TakeShown(), message => message.Contains("Setup not loaded."));
+            Assert.Empty(jobs.Diagrams);
+            Assert.StartsWith("New_View_Setup", jobs.Form.Text);
+
             // The dialog shows its whole message and its OK button inside it.
             bool[] laidOut = null;
             Ui.OnModal = dialog =>
@@ -194,17 +206,18 @@ namespace DE.Velmerix.View.Tests
                 laidOut = new[] { inside(message), inside(Ui.Field<Button>(dialog, "okButton")),
                     TextRenderer.MeasureText(message.Text, message.Font, new System.Drawing.Size(message.Width, 0), TextFormatFlags.WordBreak).Height <= message.Height };
             };
-            Ui.Run(() => Load(write("Partial", new ChannelBaseType[] { (ChannelBaseType)jobs.Node("ECU.Speed").Tag, channel("Gone.Channel") })));
+            Ui.Run(() => Load(write("Partial", new ChannelBaseType[] { (ChannelBaseType)jobs.Node("ECU.Speed").Tag, channel("Gone.Channel") }, 1)));
             Assert.Contains(Ui.TakeShown(), message => message.StartsWith("Channels not found"));
             Assert.Equal(new[] { true, true, true }, laidOut);
             Ui.OnModal = null;
             Assert.Equal(new[] { "ECU.Speed" }, jobs.Diagrams.Single().PhysicalChannelConsumerMap.Keys);
             Assert.Equal(new object[] { "Gone.Channel" }, Ui.Field<ListBox>(Ui.Field<NonMatchingChannelDialog>(jobs.Form, "_nonMatchingChannelDialog"), "listBox").Items.Cast<object>());
 
-            Ui.Run(() => Load(write("Foreign", new ChannelBaseType[] { channel("Gone.Channel") })));
-            Assert.Contains(Ui.TakeShown(), message => message.Contains("Setup not loaded."));
-            Assert.Empty(jobs.Diagrams);
-            Assert.StartsWith("New_View_Setup", jobs.Form.Text);
+            // More diagrams than the container holds: it is told once, and those built are registered.
+            Ui.Run(() => Load(write("Crowded", new ChannelBaseType[] { (ChannelBaseType)jobs.Node("ECU.Speed").Tag }, 9)));
+            Assert.Single(Ui.TakeShown(), message => message.Contains("Maximum diagram count is reached!"));
+            Assert.Equal(8, jobs.Diagrams.Count);
+            Assert.Equal(8, DiagramJobTests.Recordings["ECU.Speed"].Count);
         }
 
         [Fact]
@@ -303,6 +316,10 @@ namespace DE.Velmerix.View.Tests
             Ui.Run(() => settings.DocumentEditor = string.Empty);
             Assert.Equal("Tester", settings.DocumentEditor);
             Assert.Throws<ArgumentOutOfRangeException>(() => Ui.Run(() => settings.CompanyImageFileName = text));
+            string upperCaseLogo = Path.Combine(OtherDirectory, "LOGO.PNG");
+            File.WriteAllText(upperCaseLogo, "image");
+            Ui.Run(() => settings.CompanyImageFileName = upperCaseLogo);
+            Assert.Equal(upperCaseLogo, settings.CompanyImageFileName);
             Assert.Throws<UnauthorizedAccessException>(() => Ui.Run(() => settings.PDFDirectory = "/proc"));
             Assert.Throws<DirectoryNotFoundException>(() => Ui.Run(() => settings.PDFDirectory = Path.Combine(OtherDirectory, "missing")));
 
@@ -312,6 +329,17 @@ namespace DE.Velmerix.View.Tests
             Assert.Contains(shown, message => message.Contains("Not a valid image type."));
             Assert.Contains(shown, message => message.Contains("Write access rights") || message.Contains("access rights to create"));
             Assert.Contains(shown, message => message.Contains("Directory does not exist."));
+        }
+
+        [Fact]
+        public void SetupIdentifierIsTheSameWhenTakenOnSeveralThreadsAtOnce()
+        {
+            byte[][] contents = Enumerable.Range(0, 4).Select(index => Enumerable.Repeat((byte)index, 4096).ToArray()).ToArray();
+            string[] expected = contents.Select(MD5HashCodeGenerator.GenerateMD5Hash).ToArray();
+            string[][] taken = new string[contents.Length][];
+            System.Threading.Tasks.Parallel.For(0, contents.Length, index =>
+                taken[index] = Enumerable.Range(0, 500).Select(time => MD5HashCodeGenerator.GenerateMD5Hash(contents[index])).ToArray());
+            Assert.All(Enumerable.Range(0, contents.Length), index => Assert.All(taken[index], hash => Assert.Equal(expected[index], hash)));
         }
 
         [Fact]

@@ -266,6 +266,8 @@ namespace DE.Velmerix.View.Configuration
                     XmlSerializer deserializer = new XmlSerializer(viewConfiguration.GetType());
 
                     viewConfiguration = (DE.Velmerix.View.Data.ViewConfiguration.ViewConfigurationType)deserializer.Deserialize(reader);
+                    // A setup saved without diagrams has no Diagram element, which reads back as null.
+                    viewConfiguration.Diagrams.Diagram = viewConfiguration.Diagrams.Diagram ?? new DE.Velmerix.View.Data.ViewConfiguration.DiagramType[0];
                 }
             }
             catch (InvalidOperationException ioe)

@@ -325,8 +325,8 @@ namespace DE.Velmerix.View.Data
             }	
             string fileExtension = Path.GetExtension (fileName);
 
-            // The comparison is case-sensitive, so "logo.png" passes but "logo.PNG" is rejected.
-            if (fileExtension != null && fileExtension.Equals (ValidImageFileExtension)) {
+            // The comparison ignores case, so "logo.png" and "logo.PNG" both pass.
+            if (fileExtension != null && fileExtension.Equals (ValidImageFileExtension, StringComparison.OrdinalIgnoreCase)) {
                 return true;
             }
             MessageBox.Show (string.Format (GetResourceValue ("MsgBox_Error_ImageNotValid"), fileName), title, 

@@ -391,6 +391,11 @@ namespace DE.Velmerix.View.Logic
             }
             catch (MeasureDataProviderErrorException e)
             {
+                // The channels stay unknown, so a later call registers them again.
+                foreach (var physicalChannel in dataRecordingsToRegister)
+                {
+                    this.physicalChannelDataConsumers.Remove(physicalChannel);
+                }
                 Logger.Error("Registering data recordings failed! - " + e.Error(), e);
                 throw;
             }

@@ -118,7 +118,9 @@ namespace DE.Velmerix.View.Logic {
             // Calling this a second time appends the images again and throws on the first repeated
             // image ID, because the map is never cleared.
             foreach (ImageType element in definedImages) {
-                Bitmap tem = BytesToIcon(element.Image).ToBitmap();
+                Icon icon = BytesToIcon(element.Image);
+                Bitmap tem = icon.ToBitmap();
+                icon.Dispose();
                 _treeViewImageList.Images.Add(tem);
                 _imageDictionaryIdIndexMap.Add(element.ImageId, imageIndex);
                 imageIndex++;

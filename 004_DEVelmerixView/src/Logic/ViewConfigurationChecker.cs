@@ -24,7 +24,7 @@ namespace DE.Velmerix.View.Logic {
             ISet<Config.ChannelType> viewConfigurationChannelSet = GetViewConfigurationChannels(viewConfiguration);
             // Holds each display name only once, even when several diagrams or channels with
             // different IDs share the name, so its count can fall below the number of failed
-            // channels.
+            // channels; the check state below therefore counts the channels themselves.
             List<string> nonMatchingChannelNames = new List<string>();
             List<Config.DiagramType> validDiagrams = new List<Config.DiagramType>(); 
 
@@ -79,14 +79,15 @@ namespace DE.Velmerix.View.Logic {
                     }
                 }
             };
-            // The counts compare distinct display names against distinct channel objects. For
-            // example, three channels with two missing names give 2 < 3 and so Partial_Matching. A
-            // configuration with no channels at all counts as Total_Matching.
+            // The missing channels are counted as channel objects, not as display names, so two
+            // missing channels that share a name still make No_Matching when nothing else is left.
+            // A configuration with no channels at all counts as Total_Matching.
+            int nonMatchingChannelCount = viewConfigurationChannelSet.Count - validDiagrams.Sum(validDiagram => validDiagram.Channel.Length);
             if (nonMatchingChannelNames.Count == 0) {
                 checkResult.CheckState = ViewConfigrationCheckState.Total_Matching;
-            } else if (nonMatchingChannelNames.Count < viewConfigurationChannelSet.Count) {
+            } else if (nonMatchingChannelCount < viewConfigurationChannelSet.Count) {
                 checkResult.CheckState = ViewConfigrationCheckState.Partial_Matching;
-            } else if (nonMatchingChannelNames.Count == viewConfigurationChannelSet.Count) {
+            } else if (nonMatchingChannelCount == viewConfigurationChannelSet.Count) {
                 checkResult.CheckState = ViewConfigrationCheckState.No_Matching;
             }
             return checkResult;

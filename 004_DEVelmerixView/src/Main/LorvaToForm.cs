@@ -1981,6 +1981,13 @@ namespace DE.Velmerix.View.Main
                                          hasChannelAssigned);
         }
 
+        // The container is full: AddNewDiagram has told the user, and the diagrams built so far
+        // are registered below.
+        if (diagramControl == null)
+        {
+          break;
+        }
+
         // Every diagram gets a consumer entry, even without channels, so the map passed to
         // RegisterConsumers covers all created diagrams.
         diagramConsumerMap.Add(diagramControl, new List<DataDeliveryParameter>());
@@ -2078,8 +2085,8 @@ namespace DE.Velmerix.View.Main
         string message = GetResourceValue("MsgBox_Error_MaxDiagCount") ;
         string title = GetResourceValue("MsgBox_Error_AddNewDiagram");
         MessageBox.Show(this, message, title, MessageBoxButtons.OK, MessageBoxIcon.Information);
-        // Callers receive null when the limit is reached. CreateView passes this result straight
-        // on.
+        // Callers receive null when the limit is reached. CreateView then stops building
+        // diagrams.
         diagramControl = null;
       }
 

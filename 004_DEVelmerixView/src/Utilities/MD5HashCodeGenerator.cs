@@ -2,6 +2,7 @@ namespace DE.Velmerix.View.Utilities
 {
     using System;
     using System.Reflection;
+    using System.Runtime.CompilerServices;
     using System.Security.Cryptography;
     using System.Text;
 
@@ -25,8 +26,8 @@ namespace DE.Velmerix.View.Utilities
         private static readonly ILog Logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
-        /// One hash instance and one builder are shared by every call, so concurrent calls to
-        /// GenerateMD5Hash would interfere with each other.
+        /// One hash instance and one builder are shared by every call, so GenerateMD5Hash lets one
+        /// call at a time use them.
         /// </summary>
         private static readonly MD5 md5 = null;
         private static readonly StringBuilder stringBuilder = null;
@@ -60,6 +61,7 @@ namespace DE.Velmerix.View.Utilities
         /// </summary>
         /// <param name="byteArray">Byte array used for MD5 hash code generation</param>
         /// <returns>Returns the MD5 hash code as string</returns>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static string GenerateMD5Hash(byte[] byteArray)
         {
             var md5HashCode = string.Empty;
@@ -80,9 +82,10 @@ namespace DE.Velmerix.View.Utilities
             }
             catch(Exception e)
             {
-                // Any failure, including a null array, is swallowed and the caller gets an empty
-                // string instead of an exception.
+                // Any failure, including a null array, is logged and passed on, so no caller takes
+                // an empty string for a hash.
                 Logger.Error(" Creating MD5 hash code failed!", e);
+                throw;
             }
             
             return md5HashCode;

@@ -527,6 +527,11 @@ namespace DE.Velmerix.View.GUI.Controls
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                DiagramControl.ChannelAddedEvent -= diagramControl_ChannelAdded;
+                DiagramControl.ChannelRemovedEvent -= diagramControl_ChannelRemoved;
+            }
             base.Dispose(disposing);
         }
 

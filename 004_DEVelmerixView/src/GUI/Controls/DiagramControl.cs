@@ -1126,6 +1126,7 @@ namespace DE.Velmerix.View.GUI.Controls
             chart.ViewXY.PointLineSeries.Remove(lineSeries);
 
             series.Remove(consumerId);
+            lineSeries.Dispose();
         }
 
         public void CalculateAndSetNewYAxisProperties()
@@ -1278,6 +1279,7 @@ namespace DE.Velmerix.View.GUI.Controls
             {
                 flowLayoutPanel.Controls.Remove(dynamicDataPanel);
                 dynamicDataPanels.Remove(consumerId);
+                dynamicDataPanel.Dispose();
             }
         }
 

@@ -13,7 +13,7 @@ namespace DE.Velmerix.View.PDF.Basis
         /// <summary>
         /// Constants here are shared by every printable part, so a change affects all pages.
         /// </summary>
-        public const double MillimetersPerPoint = 0;
+        public const double MillimetersPerPoint = 0.5;
         public const double PointsPerMillimeter = 2.0; // using 2.0 for better calculations
 
         public const double InchMM = 25.4;

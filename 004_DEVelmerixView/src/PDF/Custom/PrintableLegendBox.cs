@@ -135,6 +135,7 @@ namespace DE.Velmerix.View.PDF.Custom
         /// <param name="xGraphics">The target XGraphics.</param>
         public override void Print(XGraphics xGraphics)
         {
+            ChildPrintableObjects.Clear();
             // Building happens at print time, so the properties set before Print decide the
             // layout.
             BuildLegendPrintableObjects();

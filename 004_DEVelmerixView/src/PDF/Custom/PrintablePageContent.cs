@@ -267,6 +267,7 @@ namespace DE.Velmerix.View.PDF.Custom
         /// </summary>
         public override void Print(XGraphics xGraphics)
         {
+            ChildPrintableObjects.Clear();
             BuildPageContentPrintableObjects();
             PrintChildObjects(xGraphics);
         }

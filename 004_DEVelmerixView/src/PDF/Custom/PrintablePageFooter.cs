@@ -233,6 +233,7 @@ namespace DE.Velmerix.View.PDF.Custom
         /// </summary>
         public override void Print(XGraphics xGraphics)
         {
+            this.ChildPrintableObjects.Clear();
             this.BuildPageFooterPrintableObjects();
             this.PrintChildObjects(xGraphics);
         }

@@ -158,11 +158,12 @@ namespace DE.Velmerix.View.PDF.Custom
         #region Public Methods
 
         /// <summary>
-        /// Children are built and added on every call and never removed, so a second Print adds and
-        /// draws another set of header parts.
+        /// Children are rebuilt on every call, replacing those of an earlier Print, so a second Print
+        /// draws one set of header parts again.
         /// </summary>
         public override void Print(XGraphics xGraphics)
         {
+            ChildPrintableObjects.Clear();
             BuildPageHeaderPrintableObjects();
 
             PrintChildObjects(xGraphics);

@@ -62,11 +62,12 @@ namespace DE.Velmerix.View.PDF.Custom
 
         #region Public Methods
         /// <summary>
-        /// Like the page header, each call adds a new line and name as children, so printing twice
-        /// doubles them.
+        /// Like the page header, each call replaces the line and name children, so printing twice
+        /// draws them once each time.
         /// </summary>
         public override void Print(XGraphics xGraphics)
         {
+            ChildPrintableObjects.Clear();
             BuildSeriesDataPrintableObjects();
             PrintChildObjects(xGraphics);
         }

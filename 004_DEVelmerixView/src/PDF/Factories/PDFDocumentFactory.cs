@@ -37,7 +37,10 @@ namespace DE.Velmerix.View.PDF.Factories
 
                 // The page layout depends on the page size and orientation, so both are set before
                 // drawing.
-                PDFPageContentFactory.CreatePageContents(XGraphics.FromPdfPage(page), pageData);
+                using (XGraphics xGraphics = XGraphics.FromPdfPage(page))
+                {
+                    PDFPageContentFactory.CreatePageContents(xGraphics, pageData);
+                }
             }
 
             return pdfDocument;

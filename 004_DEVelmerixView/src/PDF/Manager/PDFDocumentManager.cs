@@ -145,7 +145,11 @@ namespace DE.Velmerix.View.PDF.Manager
                         {
                             int openedBracket = fileNameWithoutExtension.LastIndexOf(OpenedRoundBracket);
 
-                            fileNameWithoutExtension = fileNameWithoutExtension.Remove(openedBracket, fileNameWithoutExtension.Length - openedBracket);
+                            // A name such as "Report)" has no "(n)" to remove and is kept whole.
+                            if (openedBracket >= 0)
+                            {
+                                fileNameWithoutExtension = fileNameWithoutExtension.Remove(openedBracket, fileNameWithoutExtension.Length - openedBracket);
+                            }
                         }
 
                         stringBuilder.Append(fileNameWithoutExtension);

@@ -43,8 +43,8 @@ namespace DE.Velmerix.View.GUI.Controls.Dialogs
         /// <param name="e"> The event arguments. </param>
         private void NonMatchingChannelDialog_Load (object sender, System.EventArgs e)
         {	
-            // Set focus.
-            okButton.Focus ();
+            // Set focus: Select works before the dialog is shown, where Focus does not.
+            okButton.Select ();
         }
 
         /// <summary>
