@@ -72,7 +72,7 @@ namespace JalmeTia
             {
                 // Runs the native destructor first, then returns the 32 bytes.
                 NativeMethods.DestroyBlob(nativeBlob);
-                NativeMethods.delete((void*)nativeBlob, 32);
+                NativeMethods.delete(nativeBlob, 32);
             }
             this.mBlobNativePtr = null;
         }
@@ -81,14 +81,7 @@ namespace JalmeTia
         {
             // The disposing path and the finalizer path both free the pin and release the native
             // blob, so a blob that is never disposed does not keep its array pinned.
-            if (disposing)
-            {
-                OnDispose();
-            }
-            else
-            {
-                OnDispose();
-            }
+            OnDispose();
         }
 
         public void Dispose()

@@ -75,7 +75,7 @@ namespace JalmeTia
                 if (nativeBuffer != null)
                 {
                     NativeMethods.DestroyBuffer(nativeBuffer);
-                    NativeMethods.delete((void*)nativeBuffer, 24);
+                    NativeMethods.delete(nativeBuffer, 24);
                 }
                 // Cleared so that a later call finds null and does not free the buffer again.
                 this.mBufferNativePtr = null;

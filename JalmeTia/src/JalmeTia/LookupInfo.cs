@@ -59,7 +59,7 @@ namespace JalmeTia
         {
             get
             {
-                return new IntPtr((void*)this.mLookupInfoNativePtr);
+                return new IntPtr(this.mLookupInfoNativePtr);
             }
         }
 
@@ -67,7 +67,7 @@ namespace JalmeTia
         private void ReleaseUnmanaged()
         {
             // 48 bytes is the native size of the lookup record.
-            NativeMethods.delete((void*)mLookupInfoNativePtr, 48);
+            NativeMethods.delete(mLookupInfoNativePtr, 48);
             mLookupInfoNativePtr = null;
         }
 
@@ -75,14 +75,7 @@ namespace JalmeTia
         {
             // The name and type strings and the record are all unmanaged memory, so the disposing
             // path and the finalizer path free them in the same way.
-            if (disposing)
-            {
-                OnDispose();
-            }
-            else
-            {
-                OnDispose();
-            }
+            OnDispose();
         }
 
         public void Dispose()

@@ -16,7 +16,7 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = 0;
-			for(_i = 0; _i < ( (int)(type.Length)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Length; _i = _i + 1)
 			{
 				List<sbyte> _list = type[_i];
 				_result = (uint)(_result + (sizeof(sbyte)*_list.Count + sizeof(uint)));
@@ -25,7 +25,7 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size(sbyte[] type)
 		{
-			return (uint)(sizeof(sbyte)*( (int)(type.Length)));
+			return (uint)(sizeof(sbyte)*type.Length);
 		}
 		public static uint Size(List<sbyte> type)
 		{
@@ -33,12 +33,12 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size()
 		{
-			return (uint)sizeof(sbyte);
+			return sizeof(sbyte);
 		}
 		public static void Marshal(ref IntPtr pos, List<sbyte>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.SByteMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -46,16 +46,16 @@ public partial class Marshalling : IDisposable
 		public static void Marshal(ref IntPtr pos, sbyte[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.SByteMarshaller.Marshal(ref pos, x[__i_x]);
 			}
 		}
 		public static void Marshal(ref IntPtr pos, List<sbyte> x)
 		{
-			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)( (x.Count)));
+			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)x.Count);
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Count)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Count; __i_x = __i_x + 1)
 			{
 				Marshalling.SByteMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -63,7 +63,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref List<sbyte>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.SByteMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -71,7 +71,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref sbyte[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.SByteMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -80,9 +80,9 @@ public partial class Marshalling : IDisposable
 		{
 			uint __size;
 			Marshalling.UIntMarshaller.Demarshal(ref pos, out __size);
-			x = new  List<sbyte>((int)(__size));
+			x = new  List<sbyte>((int)__size);
 			uint __i;
-			for(__i = 0; __i < __size; __i = __i + (uint)(1))
+			for(__i = 0; __i < __size; __i = __i + 1)
 			{
 				sbyte _ele;
 				Marshalling.SByteMarshaller.Demarshal(ref pos, out _ele);
@@ -97,7 +97,7 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = 0;
-			for(_i = 0; _i < ( (int)(type.Length)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Length; _i = _i + 1)
 			{
 				List<byte> _list = type[_i];
 				_result = (uint)(_result + (sizeof(byte)*_list.Count + sizeof(uint)));
@@ -106,7 +106,7 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size(byte[] type)
 		{
-			return (uint)(sizeof(byte)*( (int)(type.Length)));
+			return (uint)(sizeof(byte)*type.Length);
 		}
 		public static uint Size(List<byte> type)
 		{
@@ -114,12 +114,12 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size()
 		{
-			return (uint)sizeof(byte);
+			return sizeof(byte);
 		}
 		public static void Marshal(ref IntPtr pos, List<byte>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.ByteMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -127,16 +127,16 @@ public partial class Marshalling : IDisposable
 		public static void Marshal(ref IntPtr pos, byte[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.ByteMarshaller.Marshal(ref pos, x[__i_x]);
 			}
 		}
 		public static void Marshal(ref IntPtr pos, List<byte> x)
 		{
-			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)( (x.Count)));
+			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)x.Count);
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Count)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Count; __i_x = __i_x + 1)
 			{
 				Marshalling.ByteMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -144,7 +144,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref List<byte>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.ByteMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -152,7 +152,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref byte[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.ByteMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -161,9 +161,9 @@ public partial class Marshalling : IDisposable
 		{
 			uint __size;
 			Marshalling.UIntMarshaller.Demarshal(ref pos, out __size);
-			x = new  List<byte>((int)(__size));
+			x = new  List<byte>((int)__size);
 			uint __i;
-			for(__i = 0; __i < __size; __i = __i + (uint)(1))
+			for(__i = 0; __i < __size; __i = __i + 1)
 			{
 				byte _ele;
 				Marshalling.ByteMarshaller.Demarshal(ref pos, out _ele);
@@ -178,7 +178,7 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = 0;
-			for(_i = 0; _i < ( (int)(type.Length)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Length; _i = _i + 1)
 			{
 				List<short> _list = type[_i];
 				_result = (uint)(_result + (sizeof(short)*_list.Count + sizeof(uint)));
@@ -187,7 +187,7 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size(short[] type)
 		{
-			return (uint)(sizeof(short)*( (int)(type.Length)));
+			return (uint)(sizeof(short)*type.Length);
 		}
 		public static uint Size(List<short> type)
 		{
@@ -195,12 +195,12 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size()
 		{
-			return (uint)sizeof(short);
+			return sizeof(short);
 		}
 		public static void Marshal(ref IntPtr pos, List<short>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.ShortMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -208,16 +208,16 @@ public partial class Marshalling : IDisposable
 		public static void Marshal(ref IntPtr pos, short[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.ShortMarshaller.Marshal(ref pos, x[__i_x]);
 			}
 		}
 		public static void Marshal(ref IntPtr pos, List<short> x)
 		{
-			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)( (x.Count)));
+			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)x.Count);
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Count)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Count; __i_x = __i_x + 1)
 			{
 				Marshalling.ShortMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -225,7 +225,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref List<short>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.ShortMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -233,7 +233,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref short[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.ShortMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -242,9 +242,9 @@ public partial class Marshalling : IDisposable
 		{
 			uint __size;
 			Marshalling.UIntMarshaller.Demarshal(ref pos, out __size);
-			x = new  List<short>((int)(__size));
+			x = new  List<short>((int)__size);
 			uint __i;
-			for(__i = 0; __i < __size; __i = __i + (uint)(1))
+			for(__i = 0; __i < __size; __i = __i + 1)
 			{
 				short _ele;
 				Marshalling.ShortMarshaller.Demarshal(ref pos, out _ele);
@@ -259,7 +259,7 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = 0;
-			for(_i = 0; _i < ( (int)(type.Length)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Length; _i = _i + 1)
 			{
 				List<ushort> _list = type[_i];
 				_result = (uint)(_result + (sizeof(ushort)*_list.Count + sizeof(uint)));
@@ -268,7 +268,7 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size(ushort[] type)
 		{
-			return (uint)(sizeof(ushort)*( (int)(type.Length)));
+			return (uint)(sizeof(ushort)*type.Length);
 		}
 		public static uint Size(List<ushort> type)
 		{
@@ -276,12 +276,12 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size()
 		{
-			return (uint)sizeof(ushort);
+			return sizeof(ushort);
 		}
 		public static void Marshal(ref IntPtr pos, List<ushort>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.UShortMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -289,16 +289,16 @@ public partial class Marshalling : IDisposable
 		public static void Marshal(ref IntPtr pos, ushort[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.UShortMarshaller.Marshal(ref pos, x[__i_x]);
 			}
 		}
 		public static void Marshal(ref IntPtr pos, List<ushort> x)
 		{
-			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)( (x.Count)));
+			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)x.Count);
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Count)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Count; __i_x = __i_x + 1)
 			{
 				Marshalling.UShortMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -306,7 +306,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref List<ushort>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.UShortMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -314,7 +314,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref ushort[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.UShortMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -323,9 +323,9 @@ public partial class Marshalling : IDisposable
 		{
 			uint __size;
 			Marshalling.UIntMarshaller.Demarshal(ref pos, out __size);
-			x = new  List<ushort>((int)(__size));
+			x = new  List<ushort>((int)__size);
 			uint __i;
-			for(__i = 0; __i < __size; __i = __i + (uint)(1))
+			for(__i = 0; __i < __size; __i = __i + 1)
 			{
 				ushort _ele;
 				Marshalling.UShortMarshaller.Demarshal(ref pos, out _ele);
@@ -340,7 +340,7 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = 0;
-			for(_i = 0; _i < ( (int)(type.Length)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Length; _i = _i + 1)
 			{
 				List<int> _list = type[_i];
 				_result = (uint)(_result + (sizeof(int)*_list.Count + sizeof(uint)));
@@ -349,7 +349,7 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size(int[] type)
 		{
-			return (uint)(sizeof(int)*( (int)(type.Length)));
+			return (uint)(sizeof(int)*type.Length);
 		}
 		public static uint Size(List<int> type)
 		{
@@ -357,12 +357,12 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size()
 		{
-			return (uint)sizeof(int);
+			return sizeof(int);
 		}
 		public static void Marshal(ref IntPtr pos, List<int>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.IntMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -370,16 +370,16 @@ public partial class Marshalling : IDisposable
 		public static void Marshal(ref IntPtr pos, int[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.IntMarshaller.Marshal(ref pos, x[__i_x]);
 			}
 		}
 		public static void Marshal(ref IntPtr pos, List<int> x)
 		{
-			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)( (x.Count)));
+			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)x.Count);
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Count)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Count; __i_x = __i_x + 1)
 			{
 				Marshalling.IntMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -387,7 +387,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref List<int>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.IntMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -395,7 +395,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref int[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.IntMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -404,9 +404,9 @@ public partial class Marshalling : IDisposable
 		{
 			uint __size;
 			Marshalling.UIntMarshaller.Demarshal(ref pos, out __size);
-			x = new  List<int>((int)(__size));
+			x = new  List<int>((int)__size);
 			uint __i;
-			for(__i = 0; __i < __size; __i = __i + (uint)(1))
+			for(__i = 0; __i < __size; __i = __i + 1)
 			{
 				int _ele;
 				Marshalling.IntMarshaller.Demarshal(ref pos, out _ele);
@@ -421,7 +421,7 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = 0;
-			for(_i = 0; _i < ( (int)(type.Length)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Length; _i = _i + 1)
 			{
 				List<uint> _list = type[_i];
 				_result = (uint)(_result + (sizeof(uint)*_list.Count + sizeof(uint)));
@@ -430,7 +430,7 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size(uint[] type)
 		{
-			return (uint)(sizeof(uint)*( (int)(type.Length)));
+			return (uint)(sizeof(uint)*type.Length);
 		}
 		public static uint Size(List<uint> type)
 		{
@@ -438,12 +438,12 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size()
 		{
-			return (uint)sizeof(uint);
+			return sizeof(uint);
 		}
 		public static void Marshal(ref IntPtr pos, List<uint>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.UIntMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -451,16 +451,16 @@ public partial class Marshalling : IDisposable
 		public static void Marshal(ref IntPtr pos, uint[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.UIntMarshaller.Marshal(ref pos, x[__i_x]);
 			}
 		}
 		public static void Marshal(ref IntPtr pos, List<uint> x)
 		{
-			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)( (x.Count)));
+			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)x.Count);
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Count)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Count; __i_x = __i_x + 1)
 			{
 				Marshalling.UIntMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -468,7 +468,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref List<uint>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.UIntMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -476,7 +476,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref uint[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.UIntMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -485,9 +485,9 @@ public partial class Marshalling : IDisposable
 		{
 			uint __size;
 			Marshalling.UIntMarshaller.Demarshal(ref pos, out __size);
-			x = new  List<uint>((int)(__size));
+			x = new  List<uint>((int)__size);
 			uint __i;
-			for(__i = 0; __i < __size; __i = __i + (uint)(1))
+			for(__i = 0; __i < __size; __i = __i + 1)
 			{
 				uint _ele;
 				Marshalling.UIntMarshaller.Demarshal(ref pos, out _ele);
@@ -502,7 +502,7 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = 0;
-			for(_i = 0; _i < ( (int)(type.Length)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Length; _i = _i + 1)
 			{
 				List<long> _list = type[_i];
 				_result = (uint)(_result + (sizeof(long)*_list.Count + sizeof(uint)));
@@ -511,7 +511,7 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size(long[] type)
 		{
-			return (uint)(sizeof(long)*( (int)(type.Length)));
+			return (uint)(sizeof(long)*type.Length);
 		}
 		public static uint Size(List<long> type)
 		{
@@ -519,12 +519,12 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size()
 		{
-			return (uint)sizeof(long);
+			return sizeof(long);
 		}
 		public static void Marshal(ref IntPtr pos, List<long>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.LongMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -532,16 +532,16 @@ public partial class Marshalling : IDisposable
 		public static void Marshal(ref IntPtr pos, long[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.LongMarshaller.Marshal(ref pos, x[__i_x]);
 			}
 		}
 		public static void Marshal(ref IntPtr pos, List<long> x)
 		{
-			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)( (x.Count)));
+			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)x.Count);
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Count)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Count; __i_x = __i_x + 1)
 			{
 				Marshalling.LongMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -549,7 +549,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref List<long>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.LongMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -557,7 +557,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref long[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.LongMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -566,9 +566,9 @@ public partial class Marshalling : IDisposable
 		{
 			uint __size;
 			Marshalling.UIntMarshaller.Demarshal(ref pos, out __size);
-			x = new  List<long>((int)(__size));
+			x = new  List<long>((int)__size);
 			uint __i;
-			for(__i = 0; __i < __size; __i = __i + (uint)(1))
+			for(__i = 0; __i < __size; __i = __i + 1)
 			{
 				long _ele;
 				Marshalling.LongMarshaller.Demarshal(ref pos, out _ele);
@@ -583,7 +583,7 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = 0;
-			for(_i = 0; _i < ( (int)(type.Length)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Length; _i = _i + 1)
 			{
 				List<ulong> _list = type[_i];
 				_result = (uint)(_result + (sizeof(ulong)*_list.Count + sizeof(uint)));
@@ -592,7 +592,7 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size(ulong[] type)
 		{
-			return (uint)(sizeof(ulong)*( (int)(type.Length)));
+			return (uint)(sizeof(ulong)*type.Length);
 		}
 		public static uint Size(List<ulong> type)
 		{
@@ -600,12 +600,12 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size()
 		{
-			return (uint)sizeof(ulong);
+			return sizeof(ulong);
 		}
 		public static void Marshal(ref IntPtr pos, List<ulong>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.ULongMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -613,16 +613,16 @@ public partial class Marshalling : IDisposable
 		public static void Marshal(ref IntPtr pos, ulong[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.ULongMarshaller.Marshal(ref pos, x[__i_x]);
 			}
 		}
 		public static void Marshal(ref IntPtr pos, List<ulong> x)
 		{
-			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)( (x.Count)));
+			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)x.Count);
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Count)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Count; __i_x = __i_x + 1)
 			{
 				Marshalling.ULongMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -630,7 +630,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref List<ulong>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.ULongMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -638,7 +638,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref ulong[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.ULongMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -647,9 +647,9 @@ public partial class Marshalling : IDisposable
 		{
 			uint __size;
 			Marshalling.UIntMarshaller.Demarshal(ref pos, out __size);
-			x = new  List<ulong>((int)(__size));
+			x = new  List<ulong>((int)__size);
 			uint __i;
-			for(__i = 0; __i < __size; __i = __i + (uint)(1))
+			for(__i = 0; __i < __size; __i = __i + 1)
 			{
 				ulong _ele;
 				Marshalling.ULongMarshaller.Demarshal(ref pos, out _ele);
@@ -664,7 +664,7 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = 0;
-			for(_i = 0; _i < ( (int)(type.Length)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Length; _i = _i + 1)
 			{
 				List<bool> _list = type[_i];
 				_result = (uint)(_result + (sizeof(bool)*_list.Count + sizeof(uint)));
@@ -673,7 +673,7 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size(bool[] type)
 		{
-			return (uint)(sizeof(bool)*( (int)(type.Length)));
+			return (uint)(sizeof(bool)*type.Length);
 		}
 		public static uint Size(List<bool> type)
 		{
@@ -681,12 +681,12 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size()
 		{
-			return (uint)sizeof(bool);
+			return sizeof(bool);
 		}
 		public static void Marshal(ref IntPtr pos, List<bool>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.BooleanMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -694,16 +694,16 @@ public partial class Marshalling : IDisposable
 		public static void Marshal(ref IntPtr pos, bool[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.BooleanMarshaller.Marshal(ref pos, x[__i_x]);
 			}
 		}
 		public static void Marshal(ref IntPtr pos, List<bool> x)
 		{
-			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)( (x.Count)));
+			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)x.Count);
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Count)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Count; __i_x = __i_x + 1)
 			{
 				Marshalling.BooleanMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -711,7 +711,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref List<bool>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.BooleanMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -719,7 +719,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref bool[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.BooleanMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -728,9 +728,9 @@ public partial class Marshalling : IDisposable
 		{
 			uint __size;
 			Marshalling.UIntMarshaller.Demarshal(ref pos, out __size);
-			x = new  List<bool>((int)(__size));
+			x = new  List<bool>((int)__size);
 			uint __i;
-			for(__i = 0; __i < __size; __i = __i + (uint)(1))
+			for(__i = 0; __i < __size; __i = __i + 1)
 			{
 				bool _ele;
 				Marshalling.BooleanMarshaller.Demarshal(ref pos, out _ele);
@@ -745,7 +745,7 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = 0;
-			for(_i = 0; _i < ( (int)(type.Length)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Length; _i = _i + 1)
 			{
 				List<double> _list = type[_i];
 				_result = (uint)(_result + (sizeof(double)*_list.Count + sizeof(uint)));
@@ -754,7 +754,7 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size(double[] type)
 		{
-			return (uint)(sizeof(double)*( (int)(type.Length)));
+			return (uint)(sizeof(double)*type.Length);
 		}
 		public static uint Size(List<double> type)
 		{
@@ -762,12 +762,12 @@ public partial class Marshalling : IDisposable
 		}
 		public static uint Size()
 		{
-			return (uint)sizeof(double);
+			return sizeof(double);
 		}
 		public static void Marshal(ref IntPtr pos, List<double>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.DoubleMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -775,16 +775,16 @@ public partial class Marshalling : IDisposable
 		public static void Marshal(ref IntPtr pos, double[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.DoubleMarshaller.Marshal(ref pos, x[__i_x]);
 			}
 		}
 		public static void Marshal(ref IntPtr pos, List<double> x)
 		{
-			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)( (x.Count)));
+			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)x.Count);
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Count)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Count; __i_x = __i_x + 1)
 			{
 				Marshalling.DoubleMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -792,7 +792,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref List<double>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.DoubleMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -800,7 +800,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref double[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.DoubleMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -809,9 +809,9 @@ public partial class Marshalling : IDisposable
 		{
 			uint __size;
 			Marshalling.UIntMarshaller.Demarshal(ref pos, out __size);
-			x = new  List<double>((int)(__size));
+			x = new  List<double>((int)__size);
 			uint __i;
-			for(__i = 0; __i < __size; __i = __i + (uint)(1))
+			for(__i = 0; __i < __size; __i = __i + 1)
 			{
 				double _ele;
 				Marshalling.DoubleMarshaller.Demarshal(ref pos, out _ele);
@@ -826,9 +826,9 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = 0;
-			for(_i = 0; _i < ( (int)(type.Length)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Length; _i = _i + 1)
 			{
-				_result = (uint)(_result + Marshalling.StringMarshaller.Size(type[_i]));
+				_result = _result + Marshalling.StringMarshaller.Size(type[_i]);
 			}
 			return _result;
 		}
@@ -836,9 +836,9 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = 0;
-			for(_i = 0; _i < ( (int)(type.Length)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Length; _i = _i + 1)
 			{
-				_result = (uint)(_result + Marshalling.StringMarshaller.Size(type[_i]));
+				_result = _result + Marshalling.StringMarshaller.Size(type[_i]);
 			}
 			return _result;
 		}
@@ -846,16 +846,16 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = sizeof(uint);
-			for(_i = 0; _i < ( (int)(type.Count)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Count; _i = _i + 1)
 			{
-				_result = (uint)(_result + Marshalling.StringMarshaller.Size(type[_i]));
+				_result = _result + Marshalling.StringMarshaller.Size(type[_i]);
 			}
 			return _result;
 		}
 		public static void Marshal(ref IntPtr pos, List<string>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.StringMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -863,16 +863,16 @@ public partial class Marshalling : IDisposable
 		public static void Marshal(ref IntPtr pos, string[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.StringMarshaller.Marshal(ref pos, x[__i_x]);
 			}
 		}
 		public static void Marshal(ref IntPtr pos, List<string> x)
 		{
-			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)( (x.Count)));
+			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)x.Count);
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Count)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Count; __i_x = __i_x + 1)
 			{
 				Marshalling.StringMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -880,7 +880,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref List<string>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.StringMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -888,7 +888,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref string[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.StringMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -898,9 +898,9 @@ public partial class Marshalling : IDisposable
 			uint __size;
 			string _ele = null;
 			Marshalling.UIntMarshaller.Demarshal(ref pos, out __size);
-			x = new  List<string>((int)(__size));
+			x = new  List<string>((int)__size);
 			uint __i;
-			for(__i = 0; __i < __size; __i = __i + (uint)(1))
+			for(__i = 0; __i < __size; __i = __i + 1)
 			{
 				_ele = null;
 				Marshalling.StringMarshaller.Demarshal(ref pos, out _ele);
@@ -915,9 +915,9 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = 0;
-			for(_i = 0; _i < ( (int)(type.Length)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Length; _i = _i + 1)
 			{
-				_result = (uint)(_result + Marshalling.WStringMarshaller.Size(type[_i]));
+				_result = _result + Marshalling.WStringMarshaller.Size(type[_i]);
 			}
 			return _result;
 		}
@@ -925,9 +925,9 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = 0;
-			for(_i = 0; _i < ( (int)(type.Length)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Length; _i = _i + 1)
 			{
-				_result = (uint)(_result + Marshalling.WStringMarshaller.Size(type[_i]));
+				_result = _result + Marshalling.WStringMarshaller.Size(type[_i]);
 			}
 			return _result;
 		}
@@ -935,16 +935,16 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = sizeof(uint);
-			for(_i = 0; _i < ( (int)(type.Count)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Count; _i = _i + 1)
 			{
-				_result = (uint)(_result + Marshalling.WStringMarshaller.Size(type[_i]));
+				_result = _result + Marshalling.WStringMarshaller.Size(type[_i]);
 			}
 			return _result;
 		}
 		public static void Marshal(ref IntPtr pos, List<string>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.WStringMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -952,16 +952,16 @@ public partial class Marshalling : IDisposable
 		public static void Marshal(ref IntPtr pos, string[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.WStringMarshaller.Marshal(ref pos, x[__i_x]);
 			}
 		}
 		public static void Marshal(ref IntPtr pos, List<string> x)
 		{
-			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)( (x.Count)));
+			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)x.Count);
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Count)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Count; __i_x = __i_x + 1)
 			{
 				Marshalling.WStringMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -969,7 +969,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref List<string>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.WStringMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -977,7 +977,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref string[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.WStringMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -987,9 +987,9 @@ public partial class Marshalling : IDisposable
 			uint __size;
 			string _ele = null;
 			Marshalling.UIntMarshaller.Demarshal(ref pos, out __size);
-			x = new  List<string>((int)(__size));
+			x = new  List<string>((int)__size);
 			uint __i;
-			for(__i = 0; __i < __size; __i = __i + (uint)(1))
+			for(__i = 0; __i < __size; __i = __i + 1)
 			{
 				_ele = null;
 				Marshalling.WStringMarshaller.Demarshal(ref pos, out _ele);
@@ -1004,9 +1004,9 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = 0;
-			for(_i = 0; _i < ( (int)(type.Length)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Length; _i = _i + 1)
 			{
-				_result = (uint)(_result + Marshalling.BlobMarshaller.Size(type[_i]));
+				_result = _result + Marshalling.BlobMarshaller.Size(type[_i]);
 			}
 			return _result;
 		}
@@ -1014,7 +1014,7 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = 0;
-			for(_i = 0; _i < ( (int)(type.Length)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Length; _i = _i + 1)
 			{
 				Blob _blob = type[_i];
 				_result = (uint)(_result + (_blob.GetSize() + sizeof(uint)));
@@ -1025,7 +1025,7 @@ public partial class Marshalling : IDisposable
 		{
 			int _i;
 			uint _result = sizeof(uint);
-			for(_i = 0; _i < ( (int)(type.Count)); _i = _i + ( (int)(1)))
+			for(_i = 0; _i < type.Count; _i = _i + 1)
 			{
 				Blob _blob = type[_i];
 				_result = (uint)(_result + (_blob.GetSize() + sizeof(uint)));
@@ -1039,7 +1039,7 @@ public partial class Marshalling : IDisposable
 		public static void Marshal(ref IntPtr pos, List<Blob>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.BlobMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -1047,16 +1047,16 @@ public partial class Marshalling : IDisposable
 		public static void Marshal(ref IntPtr pos, Blob[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.BlobMarshaller.Marshal(ref pos, x[__i_x]);
 			}
 		}
 		public static void Marshal(ref IntPtr pos, List<Blob> x)
 		{
-			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)( (x.Count)));
+			Marshalling.UIntMarshaller.Marshal(ref pos, (uint)x.Count);
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)(x.Count)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Count; __i_x = __i_x + 1)
 			{
 				Marshalling.BlobMarshaller.Marshal(ref pos, x[__i_x]);
 			}
@@ -1064,7 +1064,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref List<Blob>[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.BlobMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -1072,7 +1072,7 @@ public partial class Marshalling : IDisposable
 		public static void Demarshal(ref IntPtr pos, ref Blob[] x)
 		{
 			int __i_x;
-			for(__i_x = 0; __i_x < ( (int)((x).Length)); __i_x = __i_x + ( (int)(1)))
+			for(__i_x = 0; __i_x < x.Length; __i_x = __i_x + 1)
 			{
 				Marshalling.BlobMarshaller.Demarshal(ref pos, out x[__i_x]);
 			}
@@ -1082,9 +1082,9 @@ public partial class Marshalling : IDisposable
 			uint __size;
 			Blob _ele = null;
 			Marshalling.UIntMarshaller.Demarshal(ref pos, out __size);
-			x = new  List<Blob>((int)(__size));
+			x = new  List<Blob>((int)__size);
 			uint __i;
-			for(__i = 0; __i < __size; __i = __i + (uint)(1))
+			for(__i = 0; __i < __size; __i = __i + 1)
 			{
 				_ele = null;
 				Marshalling.BlobMarshaller.Demarshal(ref pos, out _ele);

@@ -22,7 +22,7 @@ namespace JalmeTia
         {
             // 32 bytes is the native size of this message. Each message type frees its header with
             // its own size: 12, 16, 32, 36 or 40.
-            NativeMethods.delete((void*)this.mMsgHeaderPtr, 32);
+            NativeMethods.delete(this.mMsgHeaderPtr, 32);
             this.mMsgHeaderPtr = null;
         }
 
@@ -60,7 +60,7 @@ namespace JalmeTia
         // Finalizer, this keeps track of the unmanaged resources and is (should be) called once the GC deletes the object.
         private void ReleaseUnmanaged()
         {
-            NativeMethods.delete((void*)this.mMsgHeaderPtr, 36);
+            NativeMethods.delete(this.mMsgHeaderPtr, 36);
             this.mMsgHeaderPtr = null;
         }
 
@@ -89,7 +89,7 @@ namespace JalmeTia
         private void ReleaseUnmanaged()
         {
             // 12 bytes is the native size of a call response header.
-            NativeMethods.delete((void*)this.mMsgHeaderPtr, 12);
+            NativeMethods.delete(this.mMsgHeaderPtr, 12);
             this.mMsgHeaderPtr = null;
         }
 
@@ -122,7 +122,7 @@ namespace JalmeTia
         private void ReleaseUnmanaged()
         {
             // 16 bytes is the native size of a lookup request header.
-            NativeMethods.delete((void*)this.mMsgHeaderPtr, 16);
+            NativeMethods.delete(this.mMsgHeaderPtr, 16);
             this.mMsgHeaderPtr = null;
         }
 
@@ -155,7 +155,7 @@ namespace JalmeTia
         private void ReleaseUnmanaged()
         {
             // 40 bytes is the native size of a lookup response header.
-            NativeMethods.delete((void*)this.mMsgHeaderPtr, 40);
+            NativeMethods.delete(this.mMsgHeaderPtr, 40);
             this.mMsgHeaderPtr = null;
         }
 

@@ -46,7 +46,7 @@ namespace JalmeTia
                 // If construction throws, the raw 24 bytes are freed here so they do not leak.
                 if (!constructed)
                 {
-                    NativeMethods.delete((void*)a, 24);
+                    NativeMethods.delete(a, 24);
                 }
             }
             mObjectAdapterNativePtr = bridge;
@@ -56,7 +56,7 @@ namespace JalmeTia
         {
             get
             {
-                return new IntPtr((void*)this.mObjectAdapterNativePtr);
+                return new IntPtr(this.mObjectAdapterNativePtr);
             }
         }
 

@@ -11,14 +11,14 @@ namespace msclr.interop
 
         private unsafe void OnDispose()
         {
-            NativeMethods.free((void*)_ptr);
+            NativeMethods.free(_ptr);
         }
 
         private unsafe void ReleaseUnmanaged()
         {
             // Destructor or finalizer has been called; get rid of any native
             // resources held by this node instance:
-            NativeMethods.free((void*)_ptr);
+            NativeMethods.free(_ptr);
         }
 
         protected virtual void Dispose(bool disposing)
