@@ -35,7 +35,7 @@ namespace DE.Velmerix.Library.MeasureDataProvider.Tests
             public uint Filling;
 
             public void BusError(uint busIndex) { }
-            public void FrameFifoOverrrunError() { }
+            public void FrameFifoOverrunError() { }
             public void FifoFillingLevelInfo(uint current, uint maximum) => Filling = Math.Max(Filling, current);
             public void MeasurementDurationInfo(TimeSpan duration) { }
             public void MeasurementStartInfo(DateTime startTime) => Start = startTime;

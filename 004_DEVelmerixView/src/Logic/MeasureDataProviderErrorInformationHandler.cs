@@ -135,7 +135,7 @@ namespace DE.Velmerix.View.Logic
 		/// <summary>
 		/// Invokes a frame fifo overrun error.
 		/// </summary>
-		public void FrameFifoOverrrunError()
+		public void FrameFifoOverrunError()
 		{
 			OnFrameFifoOverrunErrorEvent();
 		}

@@ -12,7 +12,7 @@ namespace DE.Velmerix.Interfaces.MeasureDataProvider.DataTypes
         /// <summary>
         ///     The default refresh rate in milliseconds.
         /// </summary>
-        public const uint DefaultFreshRate = 50;
+        public const uint DefaultRefreshRate = 50;
 
         /// <summary>
         ///     The refresh rate in milliseconds.
@@ -35,7 +35,7 @@ namespace DE.Velmerix.Interfaces.MeasureDataProvider.DataTypes
         public DataDeliveryProperties()
         {
             // New instances start at 50 ms with no temporal or value compression requested.
-            RefreshRate = DefaultFreshRate;
+            RefreshRate = DefaultRefreshRate;
             PixelTimeRatio = 0;
             PixelValueRatio = 0;
         }

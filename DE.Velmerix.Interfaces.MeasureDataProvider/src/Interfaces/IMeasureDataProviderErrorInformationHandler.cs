@@ -8,7 +8,7 @@ namespace DE.Velmerix.Interfaces.MeasureDataProvider.Interfaces
 	public interface IMeasureDataProviderErrorInformationHandler
     {
         void BusError(uint busIndex);
-        void FrameFifoOverrrunError();
+        void FrameFifoOverrunError();
         /// <summary>
         /// Reports the current FIFO filling level together with its maximum.
         /// </summary>
