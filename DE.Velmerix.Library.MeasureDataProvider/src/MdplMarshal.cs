@@ -208,7 +208,7 @@ public partial class MdplMarshal : IDisposable
         }
         foreach (MemoryVariableBasedChannelType xcpChannel in xcpDevice.GatewayChannel)
         {
-            Result result = ValidateMemoryVaraibleBasedChannelType(xcpChannel, counter);
+            Result result = ValidateMemoryVariableBasedChannelType(xcpChannel, counter);
             if (result != Result.OK)
             {
                 return result;
@@ -240,7 +240,7 @@ public partial class MdplMarshal : IDisposable
         return Result.OK;
     }
 
-    protected Result ValidateMemoryVaraibleBasedChannelType(MemoryVariableBasedChannelType xcpChannel, MeasurementSystemParameterCounter counter)
+    protected Result ValidateMemoryVariableBasedChannelType(MemoryVariableBasedChannelType xcpChannel, MeasurementSystemParameterCounter counter)
     {
         if (xcpChannel == null || xcpChannel.ChannelId == null)
         {
@@ -260,8 +260,7 @@ public partial class MdplMarshal : IDisposable
     /// </summary>
     protected unsafe Result ConvertMeasurementConfigurationTypeManaged(MeasurementConfigurationType measurementConfiguration, MeasurementSystemParameters @params)
     {
-        Result result = Result.OK;
-        result = ConvertMeasurementConfigurationAttributesManaged(@params.MeasurementDescription, measurementConfiguration);
+        Result result = ConvertMeasurementConfigurationAttributesManaged(@params.MeasurementDescription, measurementConfiguration);
         if (result != Result.OK)
         {
             return result;
@@ -289,8 +288,7 @@ public partial class MdplMarshal : IDisposable
 
     protected unsafe Result ConvertCanBusTypeManaged(tagDataSourceConfiguration* dst, CanBusType canBus, MeasurementSystemParameters @params, MeasurementSystemParameterCounter counter)
     {
-        Result result = Result.OK;
-        result = ConvertCanBusAttributesManaged(dst, canBus, counter);
+        Result result = ConvertCanBusAttributesManaged(dst, canBus, counter);
         if (result != Result.OK)
         {
             return result;
@@ -309,8 +307,7 @@ public partial class MdplMarshal : IDisposable
 
     protected unsafe Result ConvertCanTraceTypeManaged(tagDataSourceConfiguration* dst, CanTraceType canTrace, MeasurementSystemParameters @params, MeasurementSystemParameterCounter counter)
     {
-        Result result = Result.OK;
-        result = ConvertCanTraceAttributesManaged(dst, canTrace, counter);
+        Result result = ConvertCanTraceAttributesManaged(dst, canTrace, counter);
         if (result != Result.OK)
         {
             return result;
@@ -329,8 +326,7 @@ public partial class MdplMarshal : IDisposable
 
     protected unsafe Result ConvertXCPGatewayTypeManaged(tagDataSourceConfiguration* dst, XCPGatewayType xcpGateway, MeasurementSystemParameters @params, MeasurementSystemParameterCounter counter)
     {
-        Result result = Result.OK;
-        result = ConvertGatewayAttributesManaged(dst, xcpGateway, counter);
+        Result result = ConvertGatewayAttributesManaged(dst, xcpGateway, counter);
         if (result != Result.OK)
         {
             return result;
@@ -387,8 +383,7 @@ public partial class MdplMarshal : IDisposable
             // nSize is the destination capacity; ulong.MaxValue as the count means copy up to the
             // terminator within that capacity.
             Module1._tcsncpy_s(strDst, (ulong)nSize, ptr, ulong.MaxValue);
-            IntPtr intPtr = new IntPtr(ptr);
-            Marshal.FreeHGlobal(intPtr);
+            Marshal.FreeHGlobal(new IntPtr(ptr));
         }
         return Result.OK;
     }
@@ -437,12 +432,12 @@ public partial class MdplMarshal : IDisposable
     [return: MarshalAs(UnmanagedType.U1)]
     private static bool UseBoaAdapterLib(CanAdapterIdentificationType adapter)
     {
-        return (adapter.Library == HardwareInterfaceLibraryType.BOA) ? true : false;
+        return adapter.Library == HardwareInterfaceLibraryType.BOA;
     }
 
-    protected virtual void Dispose(bool A_0)
+    protected virtual void Dispose(bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             this.ClearChannels();
         }

@@ -25,16 +25,16 @@ public partial class MeasureDataProvider : MdplMarshal, IMeasureDataProvider
     public unsafe MeasureDataProvider()
     {
         this.dataConsumersMap = new Dictionary<uint, GCHandle>();
-        bool num = false;
+        bool constructed = false;
         try
         {
             this.dataDeliveryDelegate = null;
-            this.hMeasurement = (void*)null;
-            num = true;
+            this.hMeasurement = null;
+            constructed = true;
         }
         finally
         {
-            if (!num)
+            if (!constructed)
             {
                 base.Dispose(true);
             }
@@ -68,7 +68,7 @@ public partial class MeasureDataProvider : MdplMarshal, IMeasureDataProvider
         if (this.hMeasurement != null)
         {
             Module1.UnregisterMeasurementSystem(this.hMeasurement);
-            this.hMeasurement = (void*)null;
+            this.hMeasurement = null;
         }
         Module1.ReleaseLibraryResources();
         GC.KeepAlive(this);
@@ -76,18 +76,16 @@ public partial class MeasureDataProvider : MdplMarshal, IMeasureDataProvider
 
     public virtual ICollection<DataFormatDescription> GetAvailableExportFormats()
     {
-        Result result = Result.OK;
+        Result result;
         ICollection<DataFormatDescription> val;
-        val = null;
-        return (result = GetAvailableDataFormats(1, out val)) != 0 ? throw new MeasureDataProviderErrorException(result) : ((ICollection<DataFormatDescription>)val);
+        return (result = GetAvailableDataFormats(1, out val)) != 0 ? throw new MeasureDataProviderErrorException(result) : val;
     }
 
     public virtual ICollection<DataFormatDescription> GetAvailableImportFormats()
     {
-        Result result = Result.OK;
+        Result result;
         ICollection<DataFormatDescription> val;
-        val = null;
-        return (result = GetAvailableDataFormats(0, out val)) != 0 ? throw new MeasureDataProviderErrorException(result) : ((ICollection<DataFormatDescription>)val);
+        return (result = GetAvailableDataFormats(0, out val)) != 0 ? throw new MeasureDataProviderErrorException(result) : val;
     }
 
     public virtual MeasurementLoadData LoadMeasurement(string sourceFile)
@@ -106,7 +104,7 @@ public partial class MeasureDataProvider : MdplMarshal, IMeasureDataProvider
     /// </summary>
     public virtual unsafe void StopDataDelivery()
     {
-        Result result = Result.OK;
+        Result result;
         if (this.hMeasurement == null)
         {
             throw new MeasureDataProviderErrorException(Result.MeasurementNotRegisteredYet);
@@ -134,9 +132,8 @@ public partial class MeasureDataProvider : MdplMarshal, IMeasureDataProvider
     /// </summary>
     public virtual unsafe void UnregisterMeasurementSystem()
     {
-        Result result = Result.OK;
-        result = (Result)Module1.UnregisterMeasurementSystem(this.hMeasurement);
-        this.hMeasurement = (void*)null;
+        Result result = (Result)Module1.UnregisterMeasurementSystem(this.hMeasurement);
+        this.hMeasurement = null;
         ClearChannelHashMappings();
         FreeDataConsumers();
         if (result != 0)
@@ -151,9 +148,9 @@ public partial class MeasureDataProvider : MdplMarshal, IMeasureDataProvider
     /// disposed.
     /// </summary>
     [HandleProcessCorruptedStateExceptions]
-    protected override void Dispose(bool A_0)
+    protected override void Dispose(bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             try
             {

@@ -37,24 +37,24 @@ public class MeasurementSystemParameters : IDisposable
 
     public unsafe MeasurementSystemParameters()
     {
-        this.measurementDescription = (tagMeasurementConfiguration*)null;
+        this.measurementDescription = null;
         this.dataSourceCount = 0U;
-        this.dataSources = (tagDataSourceConfiguration*)null;
+        this.dataSources = null;
         this.daqCount = 0U;
-        this.definedDaqs = (tagDefinedDaq*)null;
+        this.definedDaqs = null;
         this.eventCount = 0U;
-        this.definedEvents = (tagDefinedEvent*)null;
+        this.definedEvents = null;
         this.deviceCount = 0U;
-        this.devices = (tagDeviceConfiguration*)null;
+        this.devices = null;
         this.channelCount = 0U;
-        this.channels = (tagChannelConfiguration*)null;
+        this.channels = null;
         this.viewCfgSize = 0U;
-        this.viewCfg = (byte*)null;
+        this.viewCfg = null;
     }
 
     /// <summary>
     /// Allocates zeroed buffers for the numbers a validation counted: the configuration block with the
-    /// sized new that FreeNativeBuffers deletes, every array with the array new that it frees with de.
+    /// sized new that FreeNativeBuffers deletes, every array with the array new that it frees with deleteArray.
     /// </summary>
     public unsafe Result Allocate(MeasurementSystemParameterCounter counter)
     {
@@ -62,15 +62,15 @@ public class MeasurementSystemParameters : IDisposable
         {
             this.measurementDescription = (tagMeasurementConfiguration*)Module1.@new(436UL);
             this.dataSourceCount = counter.DataSourceCount;
-            this.dataSources = (tagDataSourceConfiguration*)Module1.na((ulong)(counter.DataSourceCount * sizeof(tagDataSourceConfiguration)));
+            this.dataSources = (tagDataSourceConfiguration*)Module1.newArray((ulong)(counter.DataSourceCount * sizeof(tagDataSourceConfiguration)));
             this.daqCount = counter.DefinedDaqCount;
-            this.definedDaqs = (tagDefinedDaq*)Module1.na((ulong)(counter.DefinedDaqCount * sizeof(tagDefinedDaq)));
+            this.definedDaqs = (tagDefinedDaq*)Module1.newArray((ulong)(counter.DefinedDaqCount * sizeof(tagDefinedDaq)));
             this.eventCount = counter.DefinedEventCount;
-            this.definedEvents = (tagDefinedEvent*)Module1.na((ulong)(counter.DefinedEventCount * sizeof(tagDefinedEvent)));
+            this.definedEvents = (tagDefinedEvent*)Module1.newArray((ulong)(counter.DefinedEventCount * sizeof(tagDefinedEvent)));
             this.deviceCount = counter.DeviceCount;
-            this.devices = (tagDeviceConfiguration*)Module1.na((ulong)(counter.DeviceCount * sizeof(tagDeviceConfiguration)));
+            this.devices = (tagDeviceConfiguration*)Module1.newArray((ulong)(counter.DeviceCount * sizeof(tagDeviceConfiguration)));
             this.channelCount = counter.ChannelCount;
-            this.channels = (tagChannelConfiguration*)Module1.na((ulong)(counter.ChannelCount * sizeof(tagChannelConfiguration)));
+            this.channels = (tagChannelConfiguration*)Module1.newArray((ulong)(counter.ChannelCount * sizeof(tagChannelConfiguration)));
         }
         catch (OutOfMemoryException)
         {
@@ -91,38 +91,38 @@ public class MeasurementSystemParameters : IDisposable
             // The configuration block is released through a sized delete of 436 bytes, while the
             // other buffers use a different release call, so each buffer has to be freed the same
             // way it was allocated.
-            Module1.delete((void*)this.measurementDescription, 436UL);
-            this.measurementDescription = (tagMeasurementConfiguration*)null;
+            Module1.delete(this.measurementDescription, 436UL);
+            this.measurementDescription = null;
         }
         if (this.dataSources != null)
         {
-            Module1.de((void*)this.dataSources);
-            this.dataSources = (tagDataSourceConfiguration*)null;
+            Module1.deleteArray(this.dataSources);
+            this.dataSources = null;
         }
         if (this.definedDaqs != null)
         {
-            Module1.de((void*)this.definedDaqs);
-            this.definedDaqs = (tagDefinedDaq*)null;
+            Module1.deleteArray(this.definedDaqs);
+            this.definedDaqs = null;
         }
         if (this.definedEvents != null)
         {
-            Module1.de((void*)this.definedEvents);
-            this.definedEvents = (tagDefinedEvent*)null;
+            Module1.deleteArray(this.definedEvents);
+            this.definedEvents = null;
         }
         if (this.devices != null)
         {
-            Module1.de((void*)this.devices);
-            this.devices = (tagDeviceConfiguration*)null;
+            Module1.deleteArray(this.devices);
+            this.devices = null;
         }
         if (this.channels != null)
         {
-            Module1.de((void*)this.channels);
-            this.channels = (tagChannelConfiguration*)null;
+            Module1.deleteArray(this.channels);
+            this.channels = null;
         }
         if (this.viewCfg != null)
         {
-            Module1.de((void*)this.viewCfg);
-            this.viewCfg = (byte*)null;
+            Module1.deleteArray(this.viewCfg);
+            this.viewCfg = null;
         }
     }
 
@@ -133,8 +133,7 @@ public class MeasurementSystemParameters : IDisposable
     {
         get
         {
-            tagMeasurementConfiguration* num = this.measurementDescription;
-            return num;
+            return this.measurementDescription;
         }
     }
 
@@ -142,8 +141,7 @@ public class MeasurementSystemParameters : IDisposable
     {
         get
         {
-            uint num = this.dataSourceCount;
-            return num;
+            return this.dataSourceCount;
         }
     }
 
@@ -151,8 +149,7 @@ public class MeasurementSystemParameters : IDisposable
     {
         get
         {
-            tagDataSourceConfiguration* num = this.dataSources;
-            return num;
+            return this.dataSources;
         }
     }
 
@@ -160,8 +157,7 @@ public class MeasurementSystemParameters : IDisposable
     {
         get
         {
-            uint num = this.deviceCount;
-            return num;
+            return this.deviceCount;
         }
     }
 
@@ -169,8 +165,7 @@ public class MeasurementSystemParameters : IDisposable
     {
         get
         {
-            tagDeviceConfiguration* num = this.devices;
-            return num;
+            return this.devices;
         }
     }
 
@@ -178,8 +173,7 @@ public class MeasurementSystemParameters : IDisposable
     {
         get
         {
-            uint num = this.channelCount;
-            return num;
+            return this.channelCount;
         }
     }
 
@@ -187,8 +181,7 @@ public class MeasurementSystemParameters : IDisposable
     {
         get
         {
-            tagChannelConfiguration* num = this.channels;
-            return num;
+            return this.channels;
         }
     }
 
@@ -196,8 +189,7 @@ public class MeasurementSystemParameters : IDisposable
     {
         get
         {
-            uint num = this.daqCount;
-            return num;
+            return this.daqCount;
         }
     }
 
@@ -205,8 +197,7 @@ public class MeasurementSystemParameters : IDisposable
     {
         get
         {
-            tagDefinedDaq* num = this.definedDaqs;
-            return num;
+            return this.definedDaqs;
         }
     }
 
@@ -214,8 +205,7 @@ public class MeasurementSystemParameters : IDisposable
     {
         get
         {
-            uint num = this.eventCount;
-            return num;
+            return this.eventCount;
         }
     }
 
@@ -223,8 +213,7 @@ public class MeasurementSystemParameters : IDisposable
     {
         get
         {
-            tagDefinedEvent* num = this.definedEvents;
-            return num;
+            return this.definedEvents;
         }
     }
 
@@ -232,8 +221,7 @@ public class MeasurementSystemParameters : IDisposable
     {
         get
         {
-            uint num = this.viewCfgSize;
-            return num;
+            return this.viewCfgSize;
         }
     }
 
@@ -241,8 +229,7 @@ public class MeasurementSystemParameters : IDisposable
     {
         get
         {
-            byte* num = this.viewCfg;
-            return num;
+            return this.viewCfg;
         }
     }
 
@@ -250,9 +237,9 @@ public class MeasurementSystemParameters : IDisposable
     /// Native buffers are freed only on an explicit Dispose; a call with false leaves them
     /// untouched.
     /// </summary>
-    protected virtual void Dispose(bool A_0)
+    protected virtual void Dispose(bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             this.FreeNativeBuffers();
         }

@@ -61,12 +61,12 @@ internal static unsafe class Module1
 
     #region C++ memory helpers
 
-    internal static void* @new(ulong size) => na(size);
+    internal static void* @new(ulong size) => newArray(size);
 
     /// <summary>
     /// new[]: zeroed unmanaged memory.
     /// </summary>
-    internal static void* na(ulong size)
+    internal static void* newArray(ulong size)
     {
         byte* memory = (byte*)Marshal.AllocHGlobal((IntPtr)(long)Math.Max(size, 1UL));
         for (ulong i = 0; i < size; i++)
@@ -78,7 +78,7 @@ internal static unsafe class Module1
 
     internal static void delete(void* memory, ulong size) => Marshal.FreeHGlobal((IntPtr)memory);
 
-    internal static void de(void* memory) => Marshal.FreeHGlobal((IntPtr)memory);
+    internal static void deleteArray(void* memory) => Marshal.FreeHGlobal((IntPtr)memory);
 
     /// <summary>
     /// Copies up to count characters or the terminator, truncated to the destination, always terminated.
