@@ -39,7 +39,7 @@ internal static unsafe partial class Module1
     /// <summary>
     /// delete[] of a buffer from Marshal.AllocHGlobal.
     /// </summary>
-    internal static void ov(sbyte* p)
+    internal static void deleteArray(sbyte* p)
     {
         Marshal.FreeHGlobal((System.IntPtr)p);
     }

@@ -297,14 +297,7 @@ namespace CANAPI2CLI
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool pDisposing)
         {
             // The disposing path and the finalizer path both release the layer in the same way.
-            if (pDisposing)
-            {
-                ReleaseLayer();
-            }
-            else
-            {
-                ReleaseLayer();
-            }
+            ReleaseLayer();
         }
 
         public void Dispose()

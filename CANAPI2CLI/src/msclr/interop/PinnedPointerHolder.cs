@@ -7,7 +7,7 @@ namespace msclr.interop
     
     
     /// <summary>
-    /// Holds a native pointer and passes it to Module1.ov on Dispose or on finalization. Both paths
+    /// Holds a native pointer and passes it to Module1.deleteArray on Dispose or on finalization. Both paths
     /// make the same call, so the pointer is handed over once per path taken.
     /// </summary>
     internal class PinnedPointerHolder : context_node_base, IDisposable
@@ -17,7 +17,7 @@ namespace msclr.interop
         
         private unsafe void Release()
         {
-            Module1.ov(this._ptr);
+            Module1.deleteArray(this._ptr);
             // KeepAlive keeps this object reachable until the native call returns, so the
             // finalizer cannot run on it mid-call.
             System.GC.KeepAlive(this);
@@ -25,16 +25,16 @@ namespace msclr.interop
         
         private unsafe void FinalRelease()
         {
-            Module1.ov(this._ptr);
+            Module1.deleteArray(this._ptr);
             System.GC.KeepAlive(this);
         }
         
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions()]
-        protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if ( A_0)
+            if ( disposing)
             {
-                Module1.ov(this._ptr);
+                Module1.deleteArray(this._ptr);
                 System.GC.KeepAlive(this);
             }
             else

@@ -38,16 +38,9 @@ namespace msclr.interop
         }
         
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions()]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if ( A_0)
-            {
-                this.FreeBuffer();
-            }
-            else
-            {
-                this.FreeBuffer();
-            }
+            this.FreeBuffer();
         }
         
         public void Dispose()

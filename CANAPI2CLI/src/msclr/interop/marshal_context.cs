@@ -38,10 +38,10 @@ namespace msclr.interop
             }
         }
         
-        protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {
             // Nothing is released on the finalizer path. Only an explicit Dispose runs CleanUp.
-            if ( A_0)
+            if ( disposing)
             {
                 this.CleanUp();
             }
