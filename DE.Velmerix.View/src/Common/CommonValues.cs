@@ -1,7 +1,7 @@
 using DE.Velmerix.View.Common;
 using System.Collections.Generic;
 
-// The selectable modes are the ones in DE.Velmerix.View.Common (Constants.2.cs); these stand apart.
+// The selectable modes are the ones in DE.Velmerix.View.Common (ValueTypes.cs); these stand apart.
 namespace DE.Velmerix.View.Common.Localized
 {
 /// <summary>Scroll mode type.</summary>
