@@ -108,7 +108,7 @@ namespace DE.Velmerix.View.Tests
             }
             TreeNode root = Ui.Run(() =>
             {
-                ImageHandler.InitalizeImageMaps(configuration);
+                ImageHandler.InitializeImageMaps(configuration);
                 return Singleton<DeviceTreeBuilder>.Instance.BuildTree(configuration);
             });
 

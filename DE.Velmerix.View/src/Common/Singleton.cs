@@ -17,7 +17,7 @@ namespace DE.Velmerix.View.Common
         private static readonly Lazy< T > instance      =   new Lazy<T>( CreateSingletonInstance );
         #endregion
         
-        #region properites
+        #region properties
         /// <summary>
         /// Gets the unique instance of T.
         /// </summary>

@@ -120,7 +120,7 @@ namespace DE.Velmerix.View.Configuration
         /// Collects every channel of the first bus item, keyed by ChannelId. Nothing is caught
         /// here, so a missing Items array throws directly.
         /// </summary>
-        public Dictionary<string, ChannelBaseType> GetChannelsFromMeasumentConfiguration()
+        public Dictionary<string, ChannelBaseType> GetChannelsFromMeasurementConfiguration()
         {
             // Construct map with ChannelId as key and channeldef as value.
             Dictionary<string, ChannelBaseType> treeviewChannelList = new Dictionary<string, ChannelBaseType>();

@@ -48,7 +48,7 @@ namespace DE.Velmerix.View.Data
         private string displayName;
         private string unit;
 
-        private bool physicalRangefromConfiguration;
+        private bool physicalRangeFromConfiguration;
         private double physicalMinimum;
         private double physicalMaximum;
 
@@ -102,10 +102,10 @@ namespace DE.Velmerix.View.Data
         [DisplayName("Maximum scale values from configuration")]
         [ReadOnly(false)]
         [Category("Common")]
-        public bool PhysicalRangefromConfiguration
+        public bool PhysicalRangeFromConfiguration
         {
-            get { return physicalRangefromConfiguration; }
-            set { physicalRangefromConfiguration = value; }
+            get { return physicalRangeFromConfiguration; }
+            set { physicalRangeFromConfiguration = value; }
         }
 
         /// <summary>
@@ -196,7 +196,7 @@ namespace DE.Velmerix.View.Data
 
             // New channels start with the range taken from the configuration, copied below from
             // the channel's Y limits.
-            physicalRangefromConfiguration = true;
+            physicalRangeFromConfiguration = true;
             physicalMinimum = channelInformation.YMinimum;
             physicalMaximum = channelInformation.YMaximum;
 

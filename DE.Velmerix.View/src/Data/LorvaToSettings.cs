@@ -449,14 +449,14 @@ namespace DE.Velmerix.View.Data
             /// The filter offers only .png files, matching ValidImageFileExtension; keep both in
             /// step.
             /// </summary>
-            private const string ImgageFilterString = "Image files|*.png";
+            private const string ImageFilterString = "Image files|*.png";
             protected override void InitializeDialog (OpenFileDialog openFileDialog)
             {
                 // The dialog already requires an existing file, but the setter checks again
                 // because the property can also be set directly.
                 openFileDialog.CheckFileExists = true;
                 openFileDialog.Multiselect = false;
-                openFileDialog.Filter = ImgageFilterString;
+                openFileDialog.Filter = ImageFilterString;
             }
         }
 

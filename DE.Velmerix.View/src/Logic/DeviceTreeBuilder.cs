@@ -178,7 +178,7 @@ namespace DE.Velmerix.View.Logic {
         public static TreeNodeEx CreateChannelNode(ChannelBaseType channelType) {
 
             // Throws ImageHandlerException if the image ID was not registered by
-            // InitalizeImageMaps.
+            // InitializeImageMaps.
             int imageIndex = ImageHandler.GetImageIndex(channelType.ChannelImageId);
 
             TreeNodeEx channelNode = new TreeNodeEx {

@@ -81,8 +81,8 @@ namespace DE.Velmerix.View.Logic
 		{
 			XImage diagramImage = null;
 			// hide legend while saving chart as image
-			bool lengendVisible = diagramControl.Chart.ViewXY.LegendBox.Visible;
-			if (lengendVisible)
+			bool legendVisible = diagramControl.Chart.ViewXY.LegendBox.Visible;
+			if (legendVisible)
 			{
 				diagramControl.Chart.ViewXY.LegendBox.Visible = false;
 			}
@@ -102,7 +102,7 @@ namespace DE.Velmerix.View.Logic
 			}
 
 			// The legend is shown again after the try/catch, so a failed save still restores it.
-			if (lengendVisible)
+			if (legendVisible)
 			{
 				diagramControl.Chart.ViewXY.LegendBox.Visible = true;
 			}

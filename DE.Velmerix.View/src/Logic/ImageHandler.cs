@@ -109,7 +109,7 @@ namespace DE.Velmerix.View.Logic {
         /// Initializes the image maps.
         /// </summary>
         /// <param name="measurementConfiguration">The measurement configuration.</param>       
-        public static void InitalizeImageMaps(MeasurementConfigurationType measurementConfiguration) {
+        public static void InitializeImageMaps(MeasurementConfigurationType measurementConfiguration) {
             ImageType[] definedImages = measurementConfiguration.DefinedImages;
             // Must equal the number of fixed images added in the static constructor, or map
             // indices point at the wrong image.

@@ -26,7 +26,7 @@ namespace DE.Velmerix.View.Logic
 		/// <summary>
 		/// Decimal format string.
 		/// </summary>
-		public const string DeciamlFormatString = "D2";
+		public const string DecimalFormatString = "D2";
 		/// <summary>
 		/// Shared builder, so GetTimeLabelBySeconds must not run on two threads at once.
 		/// </summary>
@@ -48,11 +48,11 @@ namespace DE.Velmerix.View.Logic
 			// Negative input gives negative parts, such as -61 s giving "00:-01:-01".
 			int seconds = totalSeconds;
 			stringBuilder.Clear();
-			stringBuilder.Append(hours.ToString(DeciamlFormatString));
+			stringBuilder.Append(hours.ToString(DecimalFormatString));
 			stringBuilder.Append(Delimiter);
-			stringBuilder.Append(minutes.ToString(DeciamlFormatString));
+			stringBuilder.Append(minutes.ToString(DecimalFormatString));
 			stringBuilder.Append(Delimiter);
-			stringBuilder.Append(seconds.ToString(DeciamlFormatString));
+			stringBuilder.Append(seconds.ToString(DecimalFormatString));
 			return stringBuilder.ToString();
 		}
 	}

@@ -84,11 +84,11 @@ namespace DE.Velmerix.View.Logic {
             // A configuration with no channels at all counts as Total_Matching.
             int nonMatchingChannelCount = viewConfigurationChannelSet.Count - validDiagrams.Sum(validDiagram => validDiagram.Channel.Length);
             if (nonMatchingChannelNames.Count == 0) {
-                checkResult.CheckState = ViewConfigrationCheckState.Total_Matching;
+                checkResult.CheckState = ViewConfigurationCheckState.Total_Matching;
             } else if (nonMatchingChannelCount < viewConfigurationChannelSet.Count) {
-                checkResult.CheckState = ViewConfigrationCheckState.Partial_Matching;
+                checkResult.CheckState = ViewConfigurationCheckState.Partial_Matching;
             } else if (nonMatchingChannelCount == viewConfigurationChannelSet.Count) {
-                checkResult.CheckState = ViewConfigrationCheckState.No_Matching;
+                checkResult.CheckState = ViewConfigurationCheckState.No_Matching;
             }
             return checkResult;
         }
@@ -144,7 +144,7 @@ namespace DE.Velmerix.View.Logic {
 
             private List<string> nonMatchingChannelNames;
 
-            private ViewConfigrationCheckState checkState;
+            private ViewConfigurationCheckState checkState;
 
 
             public List<string> NonMatchingChannelNames {
@@ -164,7 +164,7 @@ namespace DE.Velmerix.View.Logic {
                     validViewConfiguration = value;
                 }
             }
-            public ViewConfigrationCheckState CheckState {
+            public ViewConfigurationCheckState CheckState {
                 get {
                     return checkState;
                 }
@@ -176,7 +176,7 @@ namespace DE.Velmerix.View.Logic {
         /// The default value of this enum is No_Matching, which a new result holds until a state is
         /// set.
         /// </summary>
-        public enum ViewConfigrationCheckState {
+        public enum ViewConfigurationCheckState {
             No_Matching,
             Partial_Matching,
             Total_Matching

@@ -1468,11 +1468,11 @@ namespace DE.Velmerix.View.Main
           // Rate is the reciprocal of cycle times unit, scaled by 1000. For example, a cycle of 10
           // with a unit of 1 gives 1 / 10 * 1000 = 100. A zero cycle or unit makes this division
           // yield infinity, not an exception, because the arithmetic is double.
-          double theDatarate = 1.0 / (evtType.EventChannelTimeCycle * evtType.EventChannelTimeUnit) * 1000.0;
+          double dataRate = 1.0 / (evtType.EventChannelTimeCycle * evtType.EventChannelTimeUnit) * 1000.0;
 
           // Dictionary.Add throws on a duplicate event channel number, so each event channel
           // number must appear only once in the gateway definition.
-          m_EventDataRate.Add((uint)evtType.EventChannelNumber, theDatarate);
+          m_EventDataRate.Add((uint)evtType.EventChannelNumber, dataRate);
         }  
       }
     }
@@ -1498,7 +1498,7 @@ namespace DE.Velmerix.View.Main
       InitializeDiagramNodePopUpMenu();
       InitializeHelp();
       // The channel lookup must exist before CreateView runs from the load timer.
-      _currentMeasurementConfigurationChannels = Singleton<MeasurementConfigurationFileManager>.Instance.GetChannelsFromMeasumentConfiguration();
+      _currentMeasurementConfigurationChannels = Singleton<MeasurementConfigurationFileManager>.Instance.GetChannelsFromMeasurementConfiguration();
       
       InitializeDialogs();
 
@@ -1822,8 +1822,8 @@ namespace DE.Velmerix.View.Main
       string localizedCutTitle = _resources.GetString("Remove");
       _diagramNodeDeleteToolStripMenuItem = new ToolStripMenuItem(localizedCutTitle, ImageHandler.PopupMenuImageList.Images[1], diagramNodeDeleteToolStripMenuItem_click);
 
-      string localizedSemoveAllChannelsTitle = _resources.GetString("RemoveAllChannels");
-      _diagramNodeDeleteAllChannelsToolStripMenuItem = new ToolStripMenuItem(localizedSemoveAllChannelsTitle, null, diagramNodeDeleteAllChannelsToolStripMenuItem_click);
+      string localizedRemoveAllChannelsTitle = _resources.GetString("RemoveAllChannels");
+      _diagramNodeDeleteAllChannelsToolStripMenuItem = new ToolStripMenuItem(localizedRemoveAllChannelsTitle, null, diagramNodeDeleteAllChannelsToolStripMenuItem_click);
 
       // separator line between edit and additional adul functionality
       _diagramNodeExpandCollapseToolStripSeparator = new ToolStripSeparator();
@@ -1942,7 +1942,7 @@ namespace DE.Velmerix.View.Main
 
     private void CreateChannelTree()
     {
-      ImageHandler.InitalizeImageMaps(Singleton<MeasurementConfigurationFileManager>.Instance.MeasurementConfiguration);
+      ImageHandler.InitializeImageMaps(Singleton<MeasurementConfigurationFileManager>.Instance.MeasurementConfiguration);
       _deviceTreeView.ImageList = ImageHandler.TreeViewImageList;
       TreeNodeEx rootNode = Singleton<DeviceTreeBuilder>.Instance.BuildTree(Singleton<MeasurementConfigurationFileManager>.Instance.MeasurementConfiguration);
       _deviceTreeView.BeginUpdate();
@@ -2299,7 +2299,7 @@ namespace DE.Velmerix.View.Main
         ViewConfigurationChecker.ViewConfigurationCheckResult viewConfigurationCheckResult = ViewConfigurationChecker.CheckViewConfiguration(Singleton<MeasurementConfigurationFileManager>.Instance.MeasurementConfiguration, viewConfiguration);
         switch (viewConfigurationCheckResult.CheckState)
         {
-          case ViewConfigurationChecker.ViewConfigrationCheckState.No_Matching:
+          case ViewConfigurationChecker.ViewConfigurationCheckState.No_Matching:
               {
                 string localizedTitle = GetResourceValue("MsgBox_Error_SetupLoadTitle");
                 string message = string.Format(GetResourceValue("MsgBox_Error_SetupNotLoaded"));
@@ -2312,7 +2312,7 @@ namespace DE.Velmerix.View.Main
               }
             break;
           
-          case ViewConfigurationChecker.ViewConfigrationCheckState.Partial_Matching:
+          case ViewConfigurationChecker.ViewConfigurationCheckState.Partial_Matching:
               {
                 ApplyConfigurationSettings(viewConfigurationCheckResult.ValidViewConfiguration);
                 // For a partial match, only the diagrams the checker kept are built. The setup is
@@ -2325,7 +2325,7 @@ namespace DE.Velmerix.View.Main
               }
             break;
 
-          case ViewConfigurationChecker.ViewConfigrationCheckState.Total_Matching:
+          case ViewConfigurationChecker.ViewConfigurationCheckState.Total_Matching:
             {
               ApplyConfigurationSettings(viewConfigurationCheckResult.ValidViewConfiguration);
               // For a full match, the original diagram list is built, and the setup counts as

@@ -676,8 +676,8 @@ namespace DE.Velmerix.View.GUI.Controls
                     // Only the last point of this batch is shown in the digital display, rounded
                     // and printed with three decimals in invariant culture so the decimal sign
                     // does not depend on the user's locale.
-                    var lastvalue = Math.Round(pointArray[pointArray.Length - 1].Y, 3);
-                    dynamicDataPanels[ci].ValueLabel.Text = lastvalue.ToString("f3", CultureInfo.InvariantCulture);
+                    var lastValue = Math.Round(pointArray[pointArray.Length - 1].Y, 3);
+                    dynamicDataPanels[ci].ValueLabel.Text = lastValue.ToString("f3", CultureInfo.InvariantCulture);
 
                     // The pooled points are handed back only after AddPoints has consumed them.
                     SeriesPointPool.ReleaseObjects(pointArray);
@@ -1197,15 +1197,15 @@ namespace DE.Velmerix.View.GUI.Controls
         {
             var timePixelRatio = (uint)0;
 
-            var visibleTimeinterval = (int)timeInterval; //[s]
+            var visibleTimeInterval = (int)timeInterval; //[s]
             // This is the width of the plot area: the chart width without the 90 px left and 40 px
             // right margins. For example, 930 px gives 800 px.
             var xAxisWidth = chart.Width - chart.ViewXY.Margins.Left - chart.ViewXY.Margins.Right; //[px]
             // For example, 60 s over 800 px gives 75,000 µs per pixel.
-            var pixelTimeRatio = (double)visibleTimeinterval / xAxisWidth * OneMillion; //[µs/px]
+            var pixelTimeRatio = (double)visibleTimeInterval / xAxisWidth * OneMillion; //[µs/px]
             // MessageRate is taken in microseconds per message. For example, 60 s at 1000 µs gives
             // 60,000 values.
-            var measurementValueCount = visibleTimeinterval / (messageBasedChannelType.MessageRate * Math.Pow(10, -6));
+            var measurementValueCount = visibleTimeInterval / (messageBasedChannelType.MessageRate * Math.Pow(10, -6));
 
             // The ratio stays 0 unless the window would hold more than 20,000 points for this
             // channel.
@@ -1216,7 +1216,7 @@ namespace DE.Velmerix.View.GUI.Controls
 
             Logger.DebugFormat("Channel name: {0}, Time interval[s]: {1}, X-axis width[px]: {2}, Measurement value count: {3}, Pixel time ratio[µs/px]: {4}",
                 messageBasedChannelType.DisplayName,
-                visibleTimeinterval,
+                visibleTimeInterval,
                 xAxisWidth,
                 measurementValueCount,
                 timePixelRatio);
@@ -1229,13 +1229,13 @@ namespace DE.Velmerix.View.GUI.Controls
         {
             var timePixelRatio = (uint)0;
 
-            var visibleTimeinterval = (int)timeInterval; //[s]
+            var visibleTimeInterval = (int)timeInterval; //[s]
             var xAxisWidth = chart.Width - chart.ViewXY.Margins.Left - chart.ViewXY.Margins.Right; //[px]
-            var pixelTimeRatio = (double)visibleTimeinterval / xAxisWidth * OneMillion; //[µs/px]
+            var pixelTimeRatio = (double)visibleTimeInterval / xAxisWidth * OneMillion; //[µs/px]
             var dataRate = LorvaToForm.GetEventDataRate(memoryVariableBasedChannelType.EventChannelNumber); //[1/s]
             // For example, 60 s at 500 values per second gives 30,000 values, which is above the
             // limit of 20,000.
-            var measurementValueCount = visibleTimeinterval * dataRate;
+            var measurementValueCount = visibleTimeInterval * dataRate;
 
             if (measurementValueCount > MaximumDataPointsPerChannel)
             {
@@ -1244,7 +1244,7 @@ namespace DE.Velmerix.View.GUI.Controls
 
             Logger.DebugFormat("Channel name: {0}, Time interval[s]: {1}, X-axis width[px]: {2}, Measurement value count: {3}, Pixel time ratio[µs/px]: {4}",
                 memoryVariableBasedChannelType.DisplayName,
-                visibleTimeinterval,
+                visibleTimeInterval,
                 xAxisWidth,
                 measurementValueCount,
                 timePixelRatio);

@@ -32,7 +32,7 @@ namespace DE.Velmerix.View.PDF.Factories
         /// is set.
         /// </summary>
         public const String NotAvailableShortCut = "N/A";
-        public const String RealtiveStartTimePrefix = "Start: ";
+        public const String RelativeStartTimePrefix = "Start: ";
 
         /// <summary>
         /// This constant defines the base line thickness.
@@ -195,7 +195,7 @@ namespace DE.Velmerix.View.PDF.Factories
             // appears in the footer.
             if (timeMode == TimeModeType.Relative)
             {
-                stringBuilder.Append(RealtiveStartTimePrefix);
+                stringBuilder.Append(RelativeStartTimePrefix);
                 stringBuilder.Append(time == DateTime.MinValue ? NotAvailableShortCut : time.ToString(DateTimeFormatString, new CultureInfo(EnglishCultureInfo)));
             }
 

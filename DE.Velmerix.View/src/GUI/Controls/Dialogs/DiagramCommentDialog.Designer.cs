@@ -42,7 +42,7 @@ namespace DE.Velmerix.View.GUI.Controls.Dialogs
             }
         }
 
-        #region Contructor
+        #region Constructor
         /// <summary>
         /// default construct, Show a comment dialog.
         /// </summary>
@@ -87,7 +87,7 @@ namespace DE.Velmerix.View.GUI.Controls.Dialogs
 			Close();
 			DialogResult = DialogResult.Cancel;
 		} 
-		#region Dispost form
+		#region Dispose form
 		[SuppressMessage("Microsoft.Globalization", "CA1303:DoNotPassLiteralsAsLocalizedParameters", MessageId = "MessageALS.DE.Velmerix.GUI.Dialogs.Logging.dll.SmartDisplay.SmartLogging.DelimiterSelectionDialog.WriteInfo(System.String)", Justification = "String is a locale neutral.")]
 		[SuppressMessage("Microsoft.Usage", "CA2215:Dispose methods should call base class dispose", Justification = "This method calls the base class method first.")]
 		protected override void Dispose( bool disposing )

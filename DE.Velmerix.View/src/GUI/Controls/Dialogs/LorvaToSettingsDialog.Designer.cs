@@ -203,7 +203,7 @@ namespace DE.Velmerix.View.GUI.Controls.Dialogs
         }
           #endregion
           
-          #region Dossable
+          #region Disposable
           /// <summary>
           /// Dispose the dialog object.
           /// </summary>

@@ -58,7 +58,7 @@ namespace DE.Velmerix.View.GUI.Controls.Dialogs
             Close ();	
         }
 
-        #region Dispost
+        #region Dispose
         /// <summary>
         /// Dispose the dialog object.
         /// </summary>
