@@ -70,14 +70,14 @@ namespace DE.Velmerix.View.Configuration
                 CanBusType canBusType = this.MeasurementConfiguration.Items[0] as CanBusType;
                 if (canBusType != null)
                 {
-                    FileInfo fileInfo = new FileInfo(((BusBaseType)canBusType).BusInformation.SourceFile);
+                    FileInfo fileInfo = new FileInfo(canBusType.BusInformation.SourceFile);
                     directoryInfo = fileInfo.Directory;
                 }
 
                 XCPGatewayType gatewayType = this.MeasurementConfiguration.Items[0] as XCPGatewayType;
                 if (gatewayType != null)
                 {
-                    FileInfo fileInfo = new FileInfo(((BusBaseType)gatewayType).BusInformation.SourceFile);
+                    FileInfo fileInfo = new FileInfo(gatewayType.BusInformation.SourceFile);
                     directoryInfo = fileInfo.Directory;
                 }
             }
@@ -99,11 +99,11 @@ namespace DE.Velmerix.View.Configuration
             {
                 if (MeasurementConfiguration.Items[0] is CanBusType)
                 {
-                    sourceFileInfo = new FileInfo(((BusBaseType)(CanBusType)MeasurementConfiguration.Items[0]).BusInformation.SourceFile);
+                    sourceFileInfo = new FileInfo(MeasurementConfiguration.Items[0].BusInformation.SourceFile);
                 }
                 else if (MeasurementConfiguration.Items[0] is XCPGatewayType)
                 {
-                    sourceFileInfo = new FileInfo(((BusBaseType)(XCPGatewayType)MeasurementConfiguration.Items[0]).BusInformation.SourceFile);
+                    sourceFileInfo = new FileInfo(MeasurementConfiguration.Items[0].BusInformation.SourceFile);
                 }
 
                 // Null for an unknown bus type, in the same way as GetConfigurationDirectory.

@@ -1472,7 +1472,7 @@ namespace DE.Velmerix.View.Main
 
           // Dictionary.Add throws on a duplicate event channel number, so each event channel
           // number must appear only once in the gateway definition.
-          m_EventDataRate.Add((uint)evtType.EventChannelNumber, dataRate);
+          m_EventDataRate.Add(evtType.EventChannelNumber, dataRate);
         }  
       }
     }

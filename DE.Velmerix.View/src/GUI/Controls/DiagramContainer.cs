@@ -345,7 +345,7 @@ namespace DE.Velmerix.View.GUI.Controls
 
                     Dictionary<IDiagramDataUpdatable, List<DataDeliveryParameter>> updaterQueuesMap = new Dictionary<IDiagramDataUpdatable, List<DataDeliveryParameter>>(1)
                     {
-                        {(IDiagramDataUpdatable) diagram, new List<DataDeliveryParameter>(1) {dataDeliveryParameter}}
+                        {diagram, new List<DataDeliveryParameter>(1) {dataDeliveryParameter}}
                     };
 
                     // The recording is registered before the consumer, so the data source exists

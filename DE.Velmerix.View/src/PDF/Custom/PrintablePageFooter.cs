@@ -187,16 +187,16 @@ namespace DE.Velmerix.View.PDF.Custom
         {
             this.baseLineThickness = 1;
             // The default colours are cast to XColor because the properties hold PDFsharp colours.
-            this.baseLineColor = (XColor)PrintableDefaults.DefaultLineColor;
+            this.baseLineColor = PrintableDefaults.DefaultLineColor;
 
             this.copyright = string.Empty;
             this.copyrightFont = PrintableDefaults.DefaultFont8PTBold;
-            this.copyrightFontColor = (XColor)PrintableDefaults.DefaultTextColor;
+            this.copyrightFontColor = PrintableDefaults.DefaultTextColor;
             this.copyrightStringFormat = XStringFormats.Center;
 
             this.companyURL = string.Empty;
             this.companyURLFont = PrintableDefaults.DefaultFont8PTBold;
-            this.companyURLFontColor = (XColor)PrintableDefaults.DefaultTextColor;
+            this.companyURLFontColor = PrintableDefaults.DefaultTextColor;
             this.companyURLStringFormat = XStringFormats.Center;
 
             this.versionPrefix = string.Empty;
@@ -220,10 +220,10 @@ namespace DE.Velmerix.View.PDF.Custom
             this.pageNumberStringFormat = XStringFormats.Center;
 
             this.prefixFont = PrintableDefaults.DefaultFont10PTBold;
-            this.prefixFontColor = (XColor)PrintableDefaults.DefaultTextColor;
+            this.prefixFontColor = PrintableDefaults.DefaultTextColor;
 
             this.valueFont = PrintableDefaults.DefaultFont10PTRegular;
-            this.valueFontColor = (XColor)PrintableDefaults.DefaultTextColor;
+            this.valueFontColor = PrintableDefaults.DefaultTextColor;
         }
 
         /// <summary>
