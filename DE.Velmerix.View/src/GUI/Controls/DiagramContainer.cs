@@ -394,7 +394,7 @@ namespace DE.Velmerix.View.GUI.Controls
                     // unit. A channel is reported under the first rule it breaks. The unit check
                     // only applies once the diagram has a channel, so the first accepted channel
                     // sets the diagram unit.
-                    if (diagram.ChannelCount >= 8)
+                    if (diagram.ChannelCount >= DiagramControl.MaximumChannelCount)
                     {
                         if (!DiagramControl._nonMatchingChannels.ContainsKey(DiagramControl.NonMatchingChannelStates.MaximumCountOfChannelsReached))
                             DiagramControl._nonMatchingChannels.Add(DiagramControl.NonMatchingChannelStates.MaximumCountOfChannelsReached, new List<ChannelBaseType>());
